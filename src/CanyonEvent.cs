@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class CanyonEvent
+{
+	public CanyonEventType type;
+	public int distanceMark;
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class CanyonSectionItem
+{
+	public int id;
+	public int weight;
+}

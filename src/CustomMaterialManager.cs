@@ -1,0 +1,43 @@
+using UnityEngine;
+ 
+public class CustomMaterialManager : MonoBehaviour {
+ 
+	public Material[] mats;
+	public Texture[] texturesLo;
+	public Texture[] texturesHi;
+	
+	/// <summary>
+	/// Editor-only actions; each assumes the texture arrays are at least as long as mats.
+	/// </summary>
+	[ContextMenu("Set All To Lo")]
+	void PrepToLo () {
+		for (int i = 0, max = this.mats.Length; i < max; i++)
+		{
+			this.mats[i].mainTexture = this.texturesLo[i];
+		}
+	}
+
+	[ContextMenu("Set All To Hi")]
+	void SetHightoLow () {
+		for (int i = 0, max = this.mats.Length; i < max; i++)
+		{
+			this.mats[i].mainTexture = this.texturesHi[i];
+		}
+	}
+
+
+	/// <summary>
+	/// Below quality level 2 the materials keep whatever texture they already have; only high
+	/// quality swaps textures.
+	/// </summary>
+	void Start () {
+		bool useHi = CustomQualityManager.GetLevel() >= 2;
+		for (int i = 0, max = this.mats.Length; i < max; i++)
+		{
+			if (!useHi) {
+				continue;
+			}
+			this.mats[i].mainTexture = this.texturesHi[i];
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members of its own. All behaviour comes from StaticScript.
+/// </summary>
+public class DataBoxIO : StaticScript {
+}

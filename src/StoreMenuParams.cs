@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StoreMenuParams : Window2Params
+{
+	public AlertMenu.ClickAction closeFunc;
+}

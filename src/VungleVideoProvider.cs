@@ -1,0 +1,39 @@
+public class VungleVideoProvider : VideoProvider
+{
+    public string name;
+
+    public string currency;
+
+    public int reward;
+
+    public VungleVideoProvider()
+    {
+        // Priority keeps its default of 0 unless the settings hold a "vungle" entry.
+        GameSettings.instance.definition.videoProviderPriorities.Get("vungle", ref this.priority);
+    }
+
+    public override void CheckInventory(bool isFire)
+    {
+        if (!GameSettings.instance.definition.vungleEnabled)
+        {
+            return;
+        }
+        bool flag = VungleHandler.CheckIfAdIsAvailable();
+        object[] debugStr = new object[] { VideoInventory.debugStr, "\nVungle.CheckInventory - isAvailable:", flag };
+        VideoInventory.debugStr = string.Concat(debugStr);
+        if (flag)
+        {
+            VideoInventory.AddToCurrentInventory(this);
+        }
+        // isFire lets the caller batch several checks and send the update only once.
+        if (isFire)
+        {
+            VideoInventory.FireInventoryCheckUpdate();
+        }
+    }
+
+    internal override bool Play()
+    {
+        return VungleHandler.DisplayIncentivizedAd(false, this.name, this.currency, this.reward);
+    }
+}
