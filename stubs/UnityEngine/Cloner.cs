@@ -83,7 +83,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(f.FieldType))
 					{
 						continue;
 					}
@@ -142,7 +142,7 @@ namespace UnityEngine
 				}
 				return copy;
 			}
-			if ((type.Attributes & TypeAttributes.Serializable) != 0 && !engineOwned && type.Assembly != typeof(object).Assembly)
+			if (type.IsDefined(typeof(SerializableAttribute), false) && !engineOwned && type.Assembly != typeof(object).Assembly)
 			{
 				object copy = Activator.CreateInstance(type, true);
 				CopyObjectFields(value, copy, map, false, depth + 1);

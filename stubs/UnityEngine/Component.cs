@@ -12,6 +12,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 
+		public override string name
+		{
+			get { return go.name; }
+			set { go.name = value; }
+		}
+
 		public T GetComponent<T>() where T : Component
 		{
 			return go.GetComponent<T>();
@@ -42,7 +48,7 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			return (go != null ? go.name : name) + " (" + GetType().Name + ")";
+			return go.name + " (" + GetType().Name + ")";
 		}
 	}
 

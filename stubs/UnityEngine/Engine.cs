@@ -176,7 +176,6 @@ namespace UnityEngine
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = go;
-			c.name = go.name;
 			go.components.Add(c);
 			MonoBehaviour b = c as MonoBehaviour;
 			if (runMessages && b != null && CanMessage(go))

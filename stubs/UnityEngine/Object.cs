@@ -8,7 +8,7 @@ namespace UnityEngine
 		string objectName = string.Empty;
 		internal bool destroyed;
 
-		public string name
+		public virtual string name
 		{
 			get { return objectName; }
 			set { objectName = value; }
