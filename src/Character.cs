@@ -37,7 +37,7 @@ public class Character : MonoBehaviour
 	private CharacterState state;
 
 	// Components
-	public AnimationManager animManager;
+	public PlayerAnimationManager animManager;
 	public MonkeySoundManager soundManager;
 	public CharacterCamera cam;
 	public Animation animationComp;

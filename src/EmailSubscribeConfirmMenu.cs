@@ -41,14 +41,14 @@ public class EmailSubscribeConfirmMenu : Window2
 	}
 
 	/// <summary>
-	/// Expects EmailSubscribeConfirmMenuParams; any other type makes the cast null and the email
+	/// Expects EmailSubscribeResultMenuParams; any other type makes the cast null and the email
 	/// read throw.
 	/// </summary>
 	protected override IEnumerator ProcessOpen(Window2Params parameters)
 	{
-		emailLabel.text = (parameters as EmailSubscribeConfirmMenuParams).email.ToUpper();
+		emailLabel.text = (parameters as EmailSubscribeResultMenuParams).email.ToUpper();
 		emailLabel.Commit();
-		age = (parameters as EmailSubscribeConfirmMenuParams).age;
+		age = (parameters as EmailSubscribeResultMenuParams).age;
 		OnOpenComplete();
 		yield break;
 	}

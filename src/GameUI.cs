@@ -8,8 +8,8 @@ public class GameUI : MonoBehaviour
 	public tk2dTextMesh coinsText;
 	public GameObject coinIcon;
 	
-	public GunAimer aimerLeft;
-	public GunAimer aimerRight;
+	public GunAimerWithNipple aimerLeft;
+	public GunAimerWithNipple aimerRight;
 	
 	public JumpButton jumpButton;
 	public PauseButton pauseButton;

@@ -374,7 +374,7 @@ public class GearInfoPanel : MonoBehaviour
 
     public tk2dTextMesh nextMultiplierNumLabel;
 
-    public GearUpMenuSelector menuSelector;
+    public MenuSelector menuSelector;
 
     public AudioClip openClip;
 

@@ -168,7 +168,7 @@ public class GruntBattlement : Target {
 			if( hit.collider.gameObject.CompareTag("Player") ) {
 				// Damage is sent only when the first hit outside the masked layers is tagged
 				// Player.
-				Messenger<CharacterDamageType,int>.postMessage( GameMessageType.OnPlayerDamage, CharacterDamageType.BULLET, 3 );
+				Messenger<CharacterDamageType,float>.postMessage( GameMessageType.OnPlayerDamage, CharacterDamageType.BULLET, 3 );
 			} 
 			
 			// The bullet's travel distance is set only when the ray hits something within 1000

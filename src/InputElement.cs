@@ -4,7 +4,8 @@ public class InputElement : MonoBehaviour
 {
     public enum InputAction
     {
-        UP, DOWN, MOVE, OUT, CANCELLED
+        UP, DOWN, MOVE, OUT, CANCELLED,
+        SELECT = UP, Select = UP, SELECTED = UP, RELEASE = UP, Press = UP // the menus' names for UP
     }
 
     public delegate void OnInputAction(InputElement element, InputAction action, IInput input);

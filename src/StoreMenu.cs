@@ -327,22 +327,22 @@ public class StoreMenu : Window2
 		errorLabel.SetActive(false);
 		
 		{
-			coins1Text.text = GameSettings.instance.definition.storeCoins1;
+			coins1Text.text = GameSettings.instance.definition.storeCoins1.ToString();
 			coins1Text.Commit();
 			
-			coins2Text.text = GameSettings.instance.definition.storeCoins2;
+			coins2Text.text = GameSettings.instance.definition.storeCoins2.ToString();
 			coins2Text.Commit();
 			
-			coins3Text.text = GameSettings.instance.definition.storeCoins3;
+			coins3Text.text = GameSettings.instance.definition.storeCoins3.ToString();
 			coins3Text.Commit();
 			
-			coins4Text.text = GameSettings.instance.definition.storeCoins4;
+			coins4Text.text = GameSettings.instance.definition.storeCoins4.ToString();
 			coins4Text.Commit();
 			
-			potions1Text.text = GameSettings.instance.definition.storePotions1;
+			potions1Text.text = GameSettings.instance.definition.storePotions1.ToString();
 			potions1Text.Commit();
 			
-			potions2Text.text = GameSettings.instance.definition.storePotions2;
+			potions2Text.text = GameSettings.instance.definition.storePotions2.ToString();
 			potions2Text.Commit();
 			
 			freeCoinsText.text = GameSettings.instance.definition.freeCoinsButtonText.ToUpper();

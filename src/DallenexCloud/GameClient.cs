@@ -183,9 +183,9 @@ namespace DallenexCloud {
 						// successful response then raises login again.
 						requestCount = -1;
 						if (error.code == ErrorCodeOffline) {
-							RaiseOfflineEvent(error.desc);
+							RaiseOfflineEvent(error.description);
 						} else if (error.code == ErrorCodeOutOfDate) {
-							RaiseOutdatedEvent(error.desc);
+							RaiseOutdatedEvent(error.description);
 						}
 					} else if (error.code == ErrorCodeNoSuchUser) {
 						Logout();

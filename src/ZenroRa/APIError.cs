@@ -33,6 +33,15 @@ namespace ZenroRa
 			}
 		}
 
+		/// <summary>
+		/// True for an error the server reported with its code; a failed post or unreadable answer
+		/// keeps code -1.
+		/// </summary>
+		public bool IsControlledError()
+		{
+			return _code != -1;
+		}
+
 		public void PopulateFromJSON(JSONWrapper json)
 		{
 			json.Get("desc", ref this._description);

@@ -45,6 +45,8 @@ namespace UnityEngine
 	public sealed class AnimationState
 	{
 		public int layer;
+		// Clips are blank here: each lasts a second.
+		public float length = 1f;
 		public float speed = 1f;
 		public float time;
 		public float weight;

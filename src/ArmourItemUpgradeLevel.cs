@@ -1,0 +1,6 @@
+public class ArmourItemUpgradeLevel : UpgradeLevel
+{
+	public int healthBonus;
+	public int armourBonus;
+	public float damageBonus;
+}

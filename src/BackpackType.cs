@@ -1,0 +1,5 @@
+public enum BackpackType
+{
+	JETPACK,
+	AUTO_TURRET
+}

@@ -1,0 +1,5 @@
+public enum CanyonEventType
+{
+	CAMERA_UP,
+	CAMERA_RESET
+}

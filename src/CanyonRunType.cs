@@ -1,0 +1,5 @@
+public enum CanyonRunType
+{
+	NORMAL,
+	TUTORIAL
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CharMessageConfig
+{
+	public string message;
+	public Color col1;
+}

@@ -1,0 +1,7 @@
+public enum CharacterDamageType
+{
+	BULLET,
+	EXPLOSION,
+	FLOOR,
+	WALL
+}

@@ -1,0 +1,7 @@
+public enum CoinPresetType
+{
+	LINE,
+	LINE_ARC,
+	DIAGONAL_LEFT,
+	DIAGONAL_RIGHT
+}

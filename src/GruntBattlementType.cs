@@ -1,0 +1,5 @@
+public enum GruntBattlementType
+{
+	RIFLE,
+	GRENADE
+}

@@ -1,0 +1,4 @@
+public class HandItemUpgradeLevel : UpgradeLevel
+{
+	public float power;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A view the Dallenex overlay shows; the side menu matches it to a button by its type.
+/// </summary>
+public interface IDallenexOverlayView
+{
+}

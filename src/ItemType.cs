@@ -1,0 +1,10 @@
+public enum ItemType
+{
+	HEAD,
+	TORSO,
+	ARMS,
+	LEGS,
+	LEFT_HAND,
+	RIGHT_HAND,
+	JETPACK
+}

@@ -1,0 +1,6 @@
+public enum MultilineVerticalAlign
+{
+	TOP,
+	MIDDLE,
+	BOTTOM
+}

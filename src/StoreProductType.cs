@@ -1,0 +1,5 @@
+public enum StoreProductType
+{
+	CONSUMABLE,
+	NON_CONSUMABLE
+}

@@ -1,0 +1,8 @@
+public enum UrnType
+{
+	SMALL,
+	MEDIUM,
+	LARGE,
+	HUGE,
+	GAME_OVER
+}

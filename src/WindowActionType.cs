@@ -1,0 +1,9 @@
+/// <summary>
+/// What a WindowAction in a manager's history did.
+/// </summary>
+public enum WindowActionType
+{
+	OPEN,
+	OVERLAY,
+	CLOSE
+}

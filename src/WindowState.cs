@@ -1,0 +1,7 @@
+public enum WindowState
+{
+	OPENING,
+	OPEN,
+	CLOSING,
+	CLOSED
+}
