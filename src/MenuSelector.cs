@@ -183,8 +183,29 @@ public class MenuSelector : MonoBehaviour
 				DoDelayedStart();
 		}
 
-		if (isEnabled && currentPoint != null)
+		if (isEnabled && currentPoint != null) {
+			// The gamepad's stick moves between the active points; its buttons select or go back.
+			direction = new Vector2(CustomInputManager.GetHorizontal(), CustomInputManager.GetVertical());
 			UpdateDirection();
+			if (directionChange != DirectionChange.NONE) {
+				ChangePoint(NextPoint(directionChange == DirectionChange.RIGHT || directionChange == DirectionChange.DOWN ? 1 : -1));
+				directionChange = DirectionChange.NONE;
+			}
+			if (CustomInputManager.GetButtonDown("Submit"))
+				SelectPoint();
+			else if (CustomInputManager.GetButtonDown("Cancel"))
+				GoBack();
+		}
+	}
+
+	private MenuSelectorPoint NextPoint(int step) {
+		int index = points.IndexOf(currentPoint);
+		for (int n = 1; n <= points.Count; n++) {
+			MenuSelectorPoint point = points[(index + step * n + points.Count * n) % points.Count];
+			if (point.IsActive())
+				return point;
+		}
+		return null;
 	}
 
 	/// <summary>

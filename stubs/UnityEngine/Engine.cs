@@ -352,24 +352,58 @@ namespace UnityEngine
 			if (c != null && !(c is Transform))
 			{
 				DestroyComponent(c);
+				c.destroyed = true;
 				c.go.components.Remove(c);
 				return;
 			}
 			target.destroyed = true;
 		}
 
-		static void DestroyTree(GameObject go)
+		/// <summary>
+		/// Every script of the tree gets OnDisable, then OnDestroy, while the others are still there
+		/// to reach; then the whole tree is gone.
+		/// </summary>
+		static void DestroyTree(GameObject root)
 		{
-			foreach (Transform child in go.transform.children.ToArray())
+			List<GameObject> tree = new List<GameObject>();
+			CollectTree(root, tree);
+			foreach (GameObject go in tree)
 			{
-				DestroyTree(child.go);
+				foreach (Component c in go.components.ToArray())
+				{
+					MonoBehaviour b = c as MonoBehaviour;
+					if (b != null && b.enableNotified)
+					{
+						b.enableNotified = false;
+						Call(b, "OnDisable", null);
+					}
+				}
 			}
-			foreach (Component c in go.components.ToArray())
+			foreach (GameObject go in tree)
 			{
-				DestroyComponent(c);
+				foreach (Component c in go.components.ToArray())
+				{
+					DestroyComponent(c);
+				}
 			}
-			go.destroyed = true;
-			objects.Remove(go);
+			foreach (GameObject go in tree)
+			{
+				foreach (Component c in go.components)
+				{
+					c.destroyed = true;
+				}
+				go.destroyed = true;
+				objects.Remove(go);
+			}
+		}
+
+		static void CollectTree(GameObject go, List<GameObject> tree)
+		{
+			tree.Add(go);
+			foreach (Transform child in go.transform.children)
+			{
+				CollectTree(child.go, tree);
+			}
 		}
 
 		static void DestroyComponent(Component c)
@@ -389,7 +423,6 @@ namespace UnityEngine
 				StopCoroutines(b, null);
 				invokes.RemoveAll(i => i.owner == b);
 			}
-			c.destroyed = true;
 		}
 
 		// ---- messages
@@ -536,7 +569,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static void LogException(Exception e)
+		public static void LogException(Exception e)
 		{
 			errors.Add(e);
 			logHandler("Exception: " + e.GetType().Name + ": " + e.Message);

@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The window prefabs, each registered under the name the code opens it by, and the list element
+/// prefabs the menus fill their lists with.
+/// </summary>
+public static partial class GameStart
+{
+	private static void RegisterWindows()
+	{
+		Window<MainMenu>("MainMenu", delegate(MainMenu menu)
+		{
+			Points(menu.menuSelector, "Play", menu.playButton, "GearUp", menu.gearUpButton, "Canyon", menu.canyonButton, "Store", menu.storeButton);
+		});
+		Window<StoreMenu>("StoreMenu", delegate(StoreMenu menu)
+		{
+			Purchase(menu.coins1Button, menu.coins1Text, IAPManager.IAP.SMALL_COINS);
+			Purchase(menu.coins2Button, menu.coins2Text, IAPManager.IAP.MEDIUM_COINS);
+			Purchase(menu.coins3Button, menu.coins3Text, IAPManager.IAP.LARGE_COINS);
+			Purchase(menu.coins4Button, menu.coins4Text, IAPManager.IAP.HUGE_COINS);
+			Purchase(menu.potions1Button, menu.potions1Text, IAPManager.IAP.SMALL_POTIONS);
+			Purchase(menu.potions2Button, menu.potions2Text, IAPManager.IAP.LARGE_POTIONS);
+			Purchase(menu.unlockWeaponsButton, null, IAPManager.IAP.UNLOCK_WEAPONS);
+			Purchase(menu.unlockArmourButton, null, IAPManager.IAP.UNLOCK_ARMOUR);
+			menu.errorLabel.AddComponent<tk2dTextMesh>().text = "PURCHASE FAILED";
+		});
+		Window<ResurrectMenu>("ResurrectMenu", null);
+		Window<GameOverMenu>("GameOverMenu", null);
+		Window<PauseMenu>("PauseMenu", delegate(PauseMenu menu)
+		{
+			menu.tiltButtons = new DefaultToggleSensitivityButton[3];
+			string[] names = { "tiltLowButton", "tiltMediumButton", "tiltHighButton" };
+			for (int i = 0; i < 3; i++)
+			{
+				menu.tiltButtons[i] = (DefaultToggleSensitivityButton)Part(typeof(DefaultToggleSensitivityButton), menu.transform, names[i]);
+				menu.tiltButtons[i].tilt = i;
+			}
+		});
+		Window<Tutorial1Menu>("Tutorial1Menu", null);
+		Window<Tutorial1bMenu>("Tutorial1bMenu", null);
+		Window<Tutorial2Menu>("Tutorial2Menu", null);
+		Window<AlertMenu>("AlertMenu", null);
+		Window<AlertGainedCurrencyMenu>("AlertGainedCurrencyMenu", null);
+		Window<EmailSubscribeMenu>("EmailSubscribeMenu", null);
+		Window<EmailSubscribeResultMenu>("EmailSubscribeResultMenu", null);
+		Window<RedeemCodeMenu>("RedeemCodeMenu", null);
+		Window<GetFreeCoinsMenu>("GetFreeCoinsMenu", delegate(GetFreeCoinsMenu menu)
+		{
+			menu.buttonPrefab = ((GameObject)Resources.Load("FreeCoinsButton")).GetComponent<FreeCoinsButton>();
+		});
+		Window<GearUpMenu>("GearUpMenu", delegate(GearUpMenu menu)
+		{
+			menu.menuElementPrefab = (GameObject)Resources.Load("GearMenuElement");
+			menu.gearTypeMenu.buttons = new List<GearTypeButton>();
+			foreach (ItemType type in new ItemType[] { ItemType.LEFT_HAND, ItemType.RIGHT_HAND, ItemType.HEAD, ItemType.TORSO, ItemType.ARMS, ItemType.LEGS, ItemType.JETPACK })
+			{
+				GearTypeButton button = (GearTypeButton)Part(typeof(GearTypeButton), menu.gearTypeMenu.transform, type.ToString());
+				button.itemType = type;
+				menu.gearTypeMenu.buttons.Add(button);
+			}
+			menu.scrollArea.content = menu.itemContainer.transform;
+		});
+		Window<CanyonMenu>("CanyonMenu3", delegate(CanyonMenu menu)
+		{
+			menu.menuElementPrefab = (GameObject)Resources.Load("CanyonMenuElement");
+			menu.scrollArea.content = menu.itemContainer.transform;
+		});
+		Element<GearMenuElement>("GearMenuElement", delegate(GearMenuElement element)
+		{
+			element.upgradePanels = new List<GeekSprite>();
+			for (int i = 0; i < 4; i++)
+			{
+				element.upgradePanels.Add(Add<GeekSprite>(Child(element.transform, "upgrade" + i)));
+			}
+		});
+		Element<CanyonMenuElement>("CanyonMenuElement");
+		Element<FreeCoinsButton>("FreeCoinsButton");
+	}
+
+	private static void Element<T>(string name, Action<T> setUp = null) where T : Component
+	{
+		Resources.Add(name, delegate
+		{
+			T element = Wire(Add<T>(new GameObject(name)));
+			if (setUp != null)
+			{
+				setUp(element);
+			}
+			return element.gameObject;
+		});
+	}
+
+	private static void Purchase(InputElement button, tk2dTextMesh amountText, IAPManager.IAP type)
+	{
+		PurchaseButton purchase = Add<PurchaseButton>(button.gameObject);
+		purchase.costText = button.GetComponentInChildren<tk2dTextMesh>();
+		purchase.amountText = amountText;
+		purchase.type = type;
+	}
+
+	/// <summary>
+	/// The gamepad's stops in a window: each id at its button.
+	/// </summary>
+	private static void Points(MenuSelector selector, params object[] points)
+	{
+		for (int i = 0; i < points.Length; i += 2)
+		{
+			Transform button = ((Component)points[i + 1]).transform;
+			selector.AddPoint(new MenuSelectorPoint() { id = (string)points[i], type = MenuSelectorPointType.LEFT, leftPos = button, coreObj = button.gameObject });
+		}
+	}
+}

@@ -1,0 +1,79 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	[Fact]
+	public void StartsToTheMainMenuAndASecondStartFindsTheProfile()
+	{
+		string prefs = Isolated.NewPrefsFile();
+		Isolated.Run(prefs, FirstStart);
+		Isolated.Run(prefs, SecondStart);
+	}
+
+	static void FirstStart()
+	{
+		Play.Start();
+		Assert.Equal(new[] { "Main: MainMenu" }, Host.OpenWindows().ToArray());
+		GameManager game = GameManager.GetInstance();
+		Assert.Equal(64, game.userId.Length);
+		Assert.Equal((int)GameSettings.instance.definition.startCoins, game.coins.GetAmount());
+		game.coins.AddAmount(5);
+		AppContext.SetData("userId", game.userId);
+		AppContext.SetData("coins", game.coins.GetAmount());
+		Engine.Quit();
+		Assert.Empty(Engine.errors);
+	}
+
+	static void SecondStart()
+	{
+		Play.Start();
+		Assert.Equal(AppContext.GetData("userId"), GameManager.GetInstance().userId);
+		Assert.Equal(AppContext.GetData("coins"), GameManager.GetInstance().coins.GetAmount());
+	}
+
+	[Fact]
+	public void MainMenuButtonsReachTheirWindows()
+	{
+		Isolated.Run(MainMenuButtons);
+	}
+
+	static void MainMenuButtons()
+	{
+		Play.Start();
+		Play.Tap("storeButton");
+		Assert.True(Play.IsOpen("StoreMenu"));
+		Play.Tap("closeButton");
+		Assert.False(Play.IsOpen("StoreMenu"));
+		Play.Tap("gearUpButton");
+		Assert.True(Play.IsOpen("GearUpMenu"));
+		Play.Tap("backButton");
+		Play.Tap("canyonButton");
+		Assert.True(Play.IsOpen("CanyonMenu3"));
+		Play.Tap("backButton");
+		Play.Tap("playButton", 90);
+		Assert.False(Play.IsOpen("MainMenu"));
+		Assert.True(Host.FindInput("jumpButton") != null);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void AGamepadMovesTheHighlightAndSelects()
+	{
+		Isolated.Run(Gamepad);
+	}
+
+	static void Gamepad()
+	{
+		Input.ConnectJoystick("pad");
+		Play.Start();
+		Input.SetAxis("VerticalStandard", -1);
+		Engine.Frames(2);
+		Input.SetAxis("VerticalStandard", 0);
+		Engine.Frames(2);
+		Input.PressButton("Submit");
+		Engine.Frames(30);
+		Assert.True(Play.IsOpen("GearUpMenu"));
+	}
+}
