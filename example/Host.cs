@@ -24,7 +24,7 @@ public static class Host
 
 	public static InputElement FindInput(string name)
 	{
-		return Active<InputElement>().Find(e => e.name == name);
+		return Active<InputElement>().FindLast(e => e.name == name);
 	}
 
 	/// <summary>

@@ -43,7 +43,19 @@ public static partial class GameStart
 		Window<Tutorial2Menu>("Tutorial2Menu", null);
 		Window<AlertMenu>("AlertMenu", null);
 		Window<AlertGainedCurrencyMenu>("AlertGainedCurrencyMenu", null);
-		Window<EmailSubscribeMenu>("EmailSubscribeMenu", null);
+		Window<EmailSubscribeMenu>("EmailSubscribeMenu", delegate(EmailSubscribeMenu menu)
+		{
+			Under(menu.contentPanel0, menu.titleLabel, menu.messageLabel, menu.emailInput, menu.ageInput, menu.subscribeButton, menu.closeButton);
+			Under(menu.contentPanel1, menu.c1_emailLabel, menu.c1_okButton, menu.c1_backButton);
+			Under(menu.contentPanel2, menu.c2_messageLabel, menu.c2_okButton);
+			menu.contentPanel1.SetActive(false);
+			menu.contentPanel2.SetActive(false);
+			menu.emailInput.type = DallenexUITextField.ValidationType.EMAIL;
+			menu.emailInput.textMesh.text = "EMAIL";
+			menu.ageInput.type = DallenexUITextField.ValidationType.NUMERIC;
+			menu.ageInput.textMesh.text = "AGE";
+			menu.ageInput.minLength = 1;
+		});
 		Window<EmailSubscribeResultMenu>("EmailSubscribeResultMenu", null);
 		Window<RedeemCodeMenu>("RedeemCodeMenu", null);
 		Window<GetFreeCoinsMenu>("GetFreeCoinsMenu", delegate(GetFreeCoinsMenu menu)
@@ -98,6 +110,17 @@ public static partial class GameStart
 		purchase.costText = button.GetComponentInChildren<tk2dTextMesh>();
 		purchase.amountText = amountText;
 		purchase.type = type;
+	}
+
+	/// <summary>
+	/// A panel's parts under it, so they show and hide with it.
+	/// </summary>
+	private static void Under(GameObject panel, params Component[] parts)
+	{
+		foreach (Component part in parts)
+		{
+			part.transform.parent = panel.transform;
+		}
 	}
 
 	/// <summary>

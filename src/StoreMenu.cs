@@ -195,6 +195,7 @@ public class StoreMenu : Window2
 		redeemCodeButton.inputAction += OnInputAction;
 		
 		menuSelector.onSelectMenuItem += OnSelectMenuItem;
+		StoreManager.OnPurchaseFailed += OnPurchaseFailed;
 	}
 	
 	protected override void Disable()
@@ -211,6 +212,12 @@ public class StoreMenu : Window2
 		redeemCodeButton.inputAction -= OnInputAction;
 		
 		menuSelector.onSelectMenuItem -= OnSelectMenuItem;
+		StoreManager.OnPurchaseFailed -= OnPurchaseFailed;
+	}
+	
+	private void OnPurchaseFailed(StorePurchase purchase, string reason)
+	{
+		errorLabel.SetActive(true);
 	}
 	
 	/// <summary>
