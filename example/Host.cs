@@ -22,9 +22,13 @@ public static class Host
 		return list;
 	}
 
+	/// <summary>
+	/// By the element's name, or a list element's button by its title.
+	/// </summary>
 	public static InputElement FindInput(string name)
 	{
-		return Active<InputElement>().FindLast(e => e.name == name);
+		MenuElement item = Active<MenuElement>().Find(m => m.titleLabel.text == name);
+		return Active<InputElement>().FindLast(e => e.name == name || item != null && e == item.inputButton);
 	}
 
 	/// <summary>

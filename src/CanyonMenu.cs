@@ -19,6 +19,8 @@ public class CanyonMenu : Window2
 	
 	public ScrollArea scrollArea;
 
+	List<CanyonMenuElement> itemDispList = new List<CanyonMenuElement>();
+
 	public CanyonMenu()
 	{
 	}
@@ -63,10 +65,36 @@ public class CanyonMenu : Window2
 	
 	public void OnSelect(CustomisableItem item)
 	{
+		// Details open only while no alert window is showing; an unlocked canyon is chosen at once.
+		if (WindowManager2.GetInstance("Alerts").currentWindow == null)
+		{
+			contentPanel.Open(item);
+			if (!item.isLocked)
+			{
+				Choose(item as CanyonTypeItem);
+			}
+		}
+	}
+	
+	/// <summary>
+	/// The run starts at the chosen canyon's first level.
+	/// </summary>
+	private void Choose(CanyonTypeItem item)
+	{
+		GameSettingsStore.GetInstance().currentSelectedCanyonId = item.id;
+		GameSettingsStore.GetInstance().startingLevelId = item.levels[0].id;
 	}
 	
 	private void OnPurchaseItem(int itemId)
 	{
+		foreach (CanyonMenuElement itemDisp in itemDispList)
+		{
+			if (itemDisp.item.id == itemId)
+			{
+				itemDisp.UpdateLockedState();
+				Choose(itemDisp.item as CanyonTypeItem);
+			}
+		}
 	}
 	
 	protected override IEnumerator ProcessOpen(Window2Params parameters)
@@ -78,9 +106,37 @@ public class CanyonMenu : Window2
 	
 	private void DrawItems()
 	{
+		foreach (CanyonTypeItem item in GameManager.GetInstance().canyonTypes)
+		{
+			GameObject menuObject = Instantiate(menuElementPrefab) as GameObject;
+			menuObject.transform.parent = itemContainer.transform;
+			menuObject.transform.localScale = menuElementPrefab.transform.localScale;
+			CanyonMenuElement itemDisp = menuObject.GetComponent<CanyonMenuElement>();
+			itemDispList.Add(itemDisp);
+			itemDisp.InitDisplay(this, item);
+		}
+		OrderItems();
+
+		// Each entry sits 9 units below the previous one; the content is as tall as the list.
+		scrollArea.contentExtents.height = 9.0f * itemDispList.Count * scrollArea.transform.lossyScale.y;
+		scrollArea.contentExtents.y = -(scrollArea.contentExtents.height);
 	}
 	
+	/// <summary>
+	/// Lays the entries out by orderWeight, then id, as GearUpMenu orders its items.
+	/// </summary>
 	private void OrderItems() {
+		itemDispList.Sort(delegate(CanyonMenuElement o1, CanyonMenuElement o2)
+		{
+			if (o1.item.orderWeight == o2.item.orderWeight)
+				return o1.item.id.CompareTo(o2.item.id);
+			else
+				return o1.item.orderWeight.CompareTo(o2.item.orderWeight);
+		});
+		for (int i = 0; i < itemDispList.Count; i++)
+		{
+			itemDispList[i].transform.localPosition = new Vector3(0.0f, -9.0f * i, 0.0f);
+		}
 	}
 	
 	protected IEnumerator AnimateIn() {

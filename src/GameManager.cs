@@ -445,6 +445,12 @@ public class GameManager : StaticScript
 		{
 			CanyonTypeItem type = canyonTypes[i];
 			
+			// A bought canyon is saved by its id (PurchaseItem).
+			if (availableCustomisableItemIds.Contains(type.id))
+			{
+				type.isLocked = false;
+			}
+			
 			int m = type.levels.Length;
 			for (int j = 0; j < m; j++)
 			{

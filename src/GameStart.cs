@@ -183,7 +183,8 @@ public static partial class GameStart
 	}
 
 	/// <summary>
-	/// A button: a collider to press, its input element, a background sprite and a caption.
+	/// A button: a collider to press, its input element, a background sprite, a caption and the
+	/// DefaultButton that presses it down.
 	/// </summary>
 	private static Component Button(GameObject go, Type type)
 	{
@@ -191,16 +192,12 @@ public static partial class GameStart
 		InputElement input = Add<InputElement>(go);
 		GeekSprite background = Add<GeekSprite>(go);
 		tk2dTextMesh caption = Label(Child(go.transform, "Caption"), Caption(go.name));
-		if (type == typeof(InputElement))
-		{
-			return input;
-		}
-		DefaultButton button = (DefaultButton)Add(go, type);
+		DefaultButton button = (DefaultButton)Add(go, type == typeof(InputElement) ? typeof(DefaultButton) : type);
 		button.inputElement = input;
 		button.mainText = caption;
 		button.background = background;
 		button.bg = Child(go.transform, "bg");
-		return button;
+		return type == typeof(InputElement) ? (Component)input : button;
 	}
 
 	/// <summary>

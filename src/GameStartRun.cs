@@ -267,6 +267,7 @@ public static partial class GameStart
 				folder = "Canyon2",
 				orderWeight = 1,
 				isLocked = true,
+				unlockLevel = 213,
 				costs = new ItemCost[] { new ItemCost() { type = ItemCostType.COINS, val = 1000 } },
 				levels = new CanyonLevelItem[] { Level(213, new CanyonStageItem[] { Stage(1, 2, 2, 0, 1) }, "Break the great urn to win") }
 			}

@@ -64,18 +64,38 @@ public static partial class GameStart
 		});
 		Window<GearUpMenu>("GearUpMenu", delegate(GearUpMenu menu)
 		{
+			// One info panel and one selector, as in the editor: the duplicates leave the prefab.
+			menu.gearInfoPanel.transform.parent = null;
+			menu.gearInfoPanel = menu.contentPanel;
+			menu.contentPanel.menuSelector.transform.parent = null;
+			menu.contentPanel.menuSelector = menu.menuSelector;
+			menu.contentPanel.nextMultiplierLabel.transform.parent = menu.contentPanel.maxEquipInfo.transform;
+			menu.contentPanel.nextMultiplierNumLabel.transform.parent = menu.contentPanel.maxEquipInfo.transform;
+			menu.tokensInfo.gameObject.SetActive(false);
+			Wire(Add<CoinPanel>(menu.coinsPanel));
 			menu.menuElementPrefab = (GameObject)Resources.Load("GearMenuElement");
 			menu.gearTypeMenu.buttons = new List<GearTypeButton>();
 			foreach (ItemType type in new ItemType[] { ItemType.LEFT_HAND, ItemType.RIGHT_HAND, ItemType.HEAD, ItemType.TORSO, ItemType.ARMS, ItemType.LEGS, ItemType.JETPACK })
 			{
 				GearTypeButton button = (GearTypeButton)Part(typeof(GearTypeButton), menu.gearTypeMenu.transform, type.ToString());
 				button.itemType = type;
+				// The new-unlock badge: its own sprite, hidden, with its count on it.
+				button.star = Add<GeekSprite>(Child(button.transform, "star"));
+				button.starLabel.transform.parent = button.star.transform;
+				button.star.gameObject.SetActive(false);
 				menu.gearTypeMenu.buttons.Add(button);
 			}
 			menu.scrollArea.content = menu.itemContainer.transform;
 		});
+		// The runner's armour is painted from these (Character.RefreshOutfit).
+		foreach (string part in new string[] { "Helmet", "ChestPlate", "Gauntlets", "Greaves" })
+		{
+			Resources.Add("Armour/" + part, () => new Texture2D(128, 128));
+			Resources.Add("Armour/" + part + "_LO", () => new Texture2D(64, 64));
+		}
 		Window<CanyonMenu>("CanyonMenu3", delegate(CanyonMenu menu)
 		{
+			Wire(Add<CoinPanel>(menu.coinsPanel));
 			menu.menuElementPrefab = (GameObject)Resources.Load("CanyonMenuElement");
 			menu.scrollArea.content = menu.itemContainer.transform;
 		});

@@ -139,15 +139,15 @@ namespace UnityEngine
 			transform.position += motion;
 			grounded = false;
 			List<Collider> hits = new List<Collider>();
+			Bounds me = bounds;
 			foreach (Collider other in PhysicsWorld.Colliders())
 			{
-				if (other.isTrigger || other == this || other.transform.root == transform.root)
+				if (other.isTrigger || other == this)
 				{
 					continue;
 				}
-				Bounds me = bounds;
 				Bounds box = other.bounds;
-				if (!me.Intersects(box))
+				if (!me.Intersects(box) || other.transform.root == transform.root)
 				{
 					continue;
 				}
@@ -165,6 +165,7 @@ namespace UnityEngine
 					transform.position += Math.Abs(pushX) < Math.Abs(pushZ) ? new Vector3(pushX, 0, 0) : new Vector3(0, 0, pushZ);
 					flags |= CollisionFlags.Sides;
 				}
+				me = bounds;
 				hits.Add(other);
 			}
 			foreach (Collider other in hits)
@@ -261,9 +262,11 @@ namespace UnityEngine
 		internal static void Step(float deltaTime)
 		{
 			List<Collider> all = Colliders();
+			Bounds[] boxes = all.ConvertAll(c => c.bounds).ToArray();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-			foreach (Collider mover in all)
+			for (int m = 0; m < all.Count; m++)
 			{
+				Collider mover = all[m];
 				Rigidbody body = mover.GetComponent<Rigidbody>();
 				if (body == null && !(mover is CharacterController))
 				{
@@ -276,10 +279,13 @@ namespace UnityEngine
 						body.velocity += new Vector3(0, -9.81f * deltaTime, 0);
 					}
 					mover.transform.position += body.velocity * deltaTime;
+					boxes[m] = mover.bounds;
 				}
-				foreach (Collider other in all)
+				Transform root = mover.transform.root;
+				for (int o = 0; o < all.Count; o++)
 				{
-					if (other == mover || other.transform.root == mover.transform.root || !mover.IsLive || !other.IsLive || !mover.bounds.Intersects(other.bounds))
+					Collider other = all[o];
+					if (o == m || !boxes[m].Intersects(boxes[o]) || !mover.IsLive || !other.IsLive || other.transform.root == root)
 					{
 						continue;
 					}
@@ -290,8 +296,9 @@ namespace UnityEngine
 					}
 					if (!isTrigger && body.velocity.y <= 0)
 					{
-						mover.transform.position += new Vector3(0, other.bounds.max.y - mover.bounds.min.y, 0);
+						mover.transform.position += new Vector3(0, boxes[o].max.y - boxes[m].min.y, 0);
 						body.velocity = Vector3.zero;
+						boxes[m] = mover.bounds;
 					}
 					now.Add((mover, other));
 					if (touching.Contains((mover, other)) || touching.Contains((other, mover)) || now.Contains((other, mover)))
