@@ -48,8 +48,8 @@ public static partial class GameStart
 		});
 		Pickup<Coin>("Coin", null);
 		Pickup<HealthPickup>("Health", p => p.healthValue = 20);
-		Pickup<GrenadePickup>("GrenadePickup", null);
-		Pickup<GrenadePickup>("Ammo", null);
+		Pickup<GrenadePickup>("GrenadePickup", p => p.amount = 1);
+		Pickup<GrenadePickup>("Ammo", p => p.amount = 1);
 		Pickup<MultiplyPickup>("Multiply", null);
 		Pickup<StarPickup>("Star", null);
 		Pickup<PotionPickup>("Potion", null);
@@ -122,7 +122,7 @@ public static partial class GameStart
 	/// <summary>
 	/// A length of track along local y: a floor whose top is level with the origin, walls, a box far
 	/// below that catches a fall, and two coin rows. The floor stops short of both ends, so that the
-	/// runner never stands on two sections at once.
+	/// runner never stands on two sections at once, and an untagged seam bridges the gap to the next.
 	/// </summary>
 	private static CanyonSection Section(string name)
 	{
@@ -130,11 +130,11 @@ public static partial class GameStart
 		go.tag = "CanyonSection";
 		CanyonSection section = Add<CanyonSection>(go);
 		section.mainCollider = Box(go, new Vector3(0, SectionLength / 2, -1), new Vector3(24, SectionLength - 1.2f, 2));
-		section.weight = 1;
+		Solid(go.transform, "Seam", "Untagged", new Vector3(0, SectionLength, -1), new Vector3(24, 1.2f, 2));
 		section.nextPosition = new Vector3(0, -SectionLength, 0);
 		section.canyonMeshes = new MeshRenderer[] { Add<MeshRenderer>(Child(go.transform, "Mesh")) };
-		Solid(go.transform, "WallLeft", "CanyonWall", new Vector3(-15, SectionLength / 2, 3), new Vector3(10, SectionLength, 8));
-		Solid(go.transform, "WallRight", "CanyonWall", new Vector3(15, SectionLength / 2, 3), new Vector3(10, SectionLength, 8));
+		Solid(go.transform, "WallLeft", "CanyonWall", new Vector3(-15, SectionLength / 2, 3), new Vector3(10, SectionLength + 10, 8));
+		Solid(go.transform, "WallRight", "CanyonWall", new Vector3(15, SectionLength / 2, 3), new Vector3(10, SectionLength + 10, 8));
 		Solid(go.transform, "Fall", "InfiniteFall", new Vector3(0, SectionLength / 2, -40), new Vector3(200, SectionLength, 2));
 		// CanyonManager lays a row out from 20 units below each spot on every axis: these spots
 		// put the rows on the floor, 10 and 15 units in.
@@ -254,9 +254,9 @@ public static partial class GameStart
 				costs = new ItemCost[] { new ItemCost() { type = ItemCostType.COINS, val = 0 } },
 				levels = new CanyonLevelItem[]
 				{
-					Level(210, new CanyonStageItem[] { Stage(2, 0, 1, 0) }, "Tilt to steer round the rocks", "Swipe up to jump"),
-					Level(211, new CanyonStageItem[] { Stage(2, 1, 1, 0, 1), Stage(2, 1, 1.2f, 0, 1) }, "Stars fill the bonus meter"),
-					Level(212, new CanyonStageItem[] { Stage(2, 1, 1.5f, 0, 1), Stage(2, 2, 2, 0, 1) }, "Potions bring you back", "Shoot the turrets before they shoot you")
+					Level(210, new CanyonStageItem[] { Stage(3, 0, 1, 0) }, "Tilt to steer round the rocks", "Swipe up to jump"),
+					Level(211, new CanyonStageItem[] { Stage(3, 1, 1, 0, 1), Stage(4, 1, 1.2f, 0, 1) }, "Stars fill the bonus meter"),
+					Level(212, new CanyonStageItem[] { Stage(4, 1, 1.5f, 0, 1), Stage(4, 2, 2, 0, 1) }, "Potions bring you back", "Shoot the turrets before they shoot you")
 				}
 			},
 			new CanyonTypeItem()
@@ -280,27 +280,29 @@ public static partial class GameStart
 	}
 
 	/// <summary>
-	/// A stage whose enemies and hazards go from count to count + 1 over its sections.
+	/// A stage whose enemies and hazards go from count to count + 1 over its sections. CanyonManager's
+	/// weighted pick takes the first section for rolls up to its weight, so weights 1 and 3 share
+	/// the rolls evenly between sections 0 and 1.
 	/// </summary>
 	private static CanyonStageItem Stage(int numSections, float count, float strength, params int[] sectionIds)
 	{
 		return new CanyonStageItem()
 		{
 			numSections = numSections,
-			possibleSections = Array.ConvertAll(sectionIds, id => new CanyonSectionItem() { id = id, weight = 1 }),
-			fNumEnemiesStart = 0 * count,
-			fNumEnemiesEnd = 0,
+			possibleSections = Array.ConvertAll(sectionIds, id => new CanyonSectionItem() { id = id, weight = 1 + 2 * id }),
+			fNumEnemiesStart = count,
+			fNumEnemiesEnd = count + 1,
 			fEnemyStrengthStart = strength,
 			fEnemyStrengthEnd = strength + 0.5f,
 			fEnemyFireRate = 2,
 			fEnemyBurstChance = 0.25f,
 			fEnemyBurstAmount = 3,
-			fObstaclesStart = 0,
-			fObstaclesEnd = 0,
-			fNumMinesStart = 0,
-			fNumMinesEnd = 0,
-			fNumPoolsStart = 0,
-			fNumPoolsEnd = 0
+			fObstaclesStart = count,
+			fObstaclesEnd = count + 1,
+			fNumMinesStart = count,
+			fNumMinesEnd = count + 1,
+			fNumPoolsStart = count,
+			fNumPoolsEnd = count + 1
 		};
 	}
 }

@@ -46,6 +46,7 @@ public class GrenadePickup : Collectable
 		// The collider is disabled first so a second touch can't collect the pickup again before
 		// it despawns.
 		gameObject.collider.enabled = false;
+		Messenger<int>.postMessage(GameMessageType.OnPlayerGainAmmo, amount);
 		Instantiate(explosionPrefab, icon.transform.position + Vector3.up, Quaternion.identity);
 
 		Spawner2.Destroy2(gameObject);
