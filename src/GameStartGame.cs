@@ -74,6 +74,7 @@ public static partial class GameStart
 		ui.aimerLeft.grenadeIcon = ui.aimerRight.grenadeIcon = new GeekSpriteReference("UI", "Grenade");
 		Wire(Add<HealthInfo>(Child(ui.transform, "healthInfo"))).character = runner;
 		Wire(Add<CoinInfo>(Child(ui.transform, "coinInfo"))).character = runner;
+		Wire(Add<RestartButton>(Child(ui.transform, "restartButton"))).character = runner;
 
 		canyon.runner = runner;
 		canyon.gameUI = ui;

@@ -84,7 +84,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void PauseStopsTimeAndHoldsTheSoundAndTiltToggles()
+	public void PauseStopsTimeAndHoldsTheSoundAndTiltTogglesAndRestartReloads()
 	{
 		Isolated.Run(PauseMenu);
 	}
@@ -104,6 +104,10 @@ public class RunTests
 		Play.Tap("resumeButton", 5);
 		Assert.False(Play.IsOpen("PauseMenu"));
 		Assert.Equal(1f, Time.timeScale);
+		Character runner = Runner();
+		Play.Tap("restartButton", 60);
+		Assert.True(runner == null);
+		Assert.True(Play.IsOpen("MainMenu"));
 	}
 
 	[Fact]
