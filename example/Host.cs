@@ -23,12 +23,13 @@ public static class Host
 	}
 
 	/// <summary>
-	/// By the element's name, or a list element's button by its title.
+	/// By the element's name or a label on it, or a list element's button by its title; the topmost
+	/// window's first.
 	/// </summary>
 	public static InputElement FindInput(string name)
 	{
 		MenuElement item = Active<MenuElement>().Find(m => m.titleLabel.text == name);
-		return Active<InputElement>().FindLast(e => e.name == name || item != null && e == item.inputButton);
+		return Active<InputElement>().FindLast(e => e.name == name || item != null && e == item.inputButton || System.Array.Exists(e.GetComponentsInChildren<tk2dTextMesh>(), t => t.text == name));
 	}
 
 	/// <summary>

@@ -76,7 +76,7 @@ public class Currency
 	public void AddAmount(int addAmount)
 	{	
 		UnityEngine.Debug.Log("---AddAmount(" + amount + ")");
-		int oldAmount = amount;
+		int oldAmount = GetAmount();
 		amount += addAmount;
 		CommitAmount(oldAmount, false);
 	}

@@ -46,9 +46,6 @@ public static partial class GameStart
 		StoreManager.instance.Init(IAPManager.GetIAPList());
 		new GameObject("DallenexClient").AddComponent<DallenexClient>();
 		GlobalSoundManager.GetInstance();
-		FlurryHandler.Init();
-		TapjoyHandler.Init();
-		VungleHandler.Init();
 		Rawplot.Init();
 	}
 

@@ -98,6 +98,10 @@ public static partial class GameStart
 		canyon.swampyPrefab = Prefab<CanyonItem>("Swampy");
 		canyon.gruntPrefab = Prefab<CanyonItem>("Grunt");
 		Wire(canyon, "currentSection");
+		// The ad networks' handlers hand out the alerts, so they start where a window can open.
+		FlurryHandler.Init();
+		TapjoyHandler.Init();
+		VungleHandler.Init();
 	}
 
 	private static T Prefab<T>(string name) where T : Component

@@ -13,6 +13,8 @@ public static partial class GameStart
 		Window<MainMenu>("MainMenu", delegate(MainMenu menu)
 		{
 			Points(menu.menuSelector, "Play", menu.playButton, "GearUp", menu.gearUpButton, "Canyon", menu.canyonButton, "Store", menu.storeButton);
+			Label(Child(menu.transform, "rankCaption"), "RANK");
+			Add<DallenexRankDisplay>(Label(Child(menu.transform, "rank"), string.Empty).gameObject);
 		});
 		Window<StoreMenu>("StoreMenu", delegate(StoreMenu menu)
 		{
@@ -108,7 +110,10 @@ public static partial class GameStart
 			}
 		});
 		Element<CanyonMenuElement>("CanyonMenuElement");
-		Element<FreeCoinsButton>("FreeCoinsButton");
+		Element<FreeCoinsButton>("FreeCoinsButton", delegate(FreeCoinsButton button)
+		{
+			button.currency.icon = Add<GeekSprite>(Child(button.currency.transform, "icon"));
+		});
 	}
 
 	private static void Element<T>(string name, Action<T> setUp = null) where T : Component

@@ -162,6 +162,13 @@ public class ResurrectMenu : Window2
 		CheckAmount();
 		potionCostTopLabel.text = string.Empty + param.potionCost;
 		potionCostTopLabel.Commit();
+		// A video pays the potions this resurrect costs; AdColony's only zone is the upgrades'.
+		VideoInventory.CheckForInventory(new System.Collections.Generic.List<VideoProvider>()
+		{
+			new VungleVideoProvider() { name = GameSettings.instance.definition.vungleVideoType, currency = "Potions", reward = param.potionCost },
+			new FlurryVideoProvider() { videoType = GameSettings.instance.definition.flurryVideoType, currency = "Potions", reward = param.potionCost },
+			new TapjoyVideoProvider() { currency = GameManager.GetInstance().potions.tapjoyID2 }
+		});
 		StartCoroutine("Countdown");
 		yield break;
 	}
