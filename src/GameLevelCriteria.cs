@@ -10,8 +10,7 @@ public class GameLevelCriteria : OperatorCriteria, ICriteria, IJSONEntity
 
     public bool IsMet()
     {
-        // The operator read from JSON is stored in op.
-        return GameManager.GetInstance().GetLastUnlockedLevel() - 209 == level;
+        return StringOperate(op, GameManager.GetInstance().GetLastUnlockedLevel() - 209, level);
     }        
 
     public void PopulateFromJSON(JSONWrapper json)

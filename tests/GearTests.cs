@@ -38,12 +38,12 @@ public class GearTests
 		Assert.True(helmet.isEquipped);
 		Assert.Equal(110, PlayerPrefs.GetInt("head", -1));
 		Assert.Equal("+10", Find<StatsPanel>().healthLabel.text.Substring(0, 3));
-		Assert.False(Find<GearUpMenu>().tokensInfo.gameObject.activeSelf);
+		Assert.False(Find<GearUpMenu>().tokensInfo.gameObject.activeInHierarchy);
 		Play.Tap("buySelectButton");
 		Assert.Equal(0, game.coins.GetAmount());
 		Assert.Equal("0", Find<CoinPanel>().coinAmountLabel.mainLabel.text);
 		Assert.Equal("+20", Find<StatsPanel>().healthLabel.text.Substring(0, 3));
-		Assert.True(Find<GearUpMenu>().tokensInfo.gameObject.activeSelf);
+		Assert.True(Find<GearUpMenu>().tokensInfo.gameObject.activeInHierarchy);
 		Play.Tap("nextButton");
 		Assert.True(Play.IsOpen("CanyonMenu3"));
 		Engine.Quit();

@@ -57,4 +57,18 @@ public class RuleTests
 		Messenger<int>.removeListener(GameMessageType.OnPlayerGainCoin, handler);
 		Messenger.addListener(GameMessageType.OnPlayerGainCoin, delegate() { });
 	}
+
+	[Fact]
+	public void ALevelCriterionComparesWithItsOperator()
+	{
+		Isolated.Run(LevelCriteria);
+	}
+
+	static void LevelCriteria()
+	{
+		Play.Start();
+		Assert.True(new GameLevelCriteria() { level = 1 }.IsMet());
+		Assert.True(new GameLevelCriteria() { level = 0, op = ">" }.IsMet());
+		Assert.False(new GameLevelCriteria() { level = 1, op = "!=" }.IsMet());
+	}
 }

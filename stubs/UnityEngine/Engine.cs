@@ -27,8 +27,8 @@ namespace UnityEngine
 		/// <summary>
 		/// The length of one frame in seconds, before Time.timeScale.
 		/// </summary>
-		public static float frameStep = 1f / 30f;
-		public static int frameCount;
+		internal static float frameStep = 1f / 30f;
+		internal static int frameCount;
 		/// <summary>
 		/// Where Debug.Log lines go; standard output unless the host sets another.
 		/// </summary>

@@ -38,8 +38,6 @@ namespace UnityEngine
 
 		public int layer { get; set; }
 
-		public bool activeSelf { get { return activeSelfFlag; } }
-
 		public bool activeInHierarchy
 		{
 			get

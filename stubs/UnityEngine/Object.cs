@@ -14,11 +14,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		internal bool IsAlive()
-		{
-			return !destroyed;
-		}
-
 		public static bool operator ==(Object a, Object b)
 		{
 			bool aNull = ReferenceEquals(a, null) || a.destroyed;

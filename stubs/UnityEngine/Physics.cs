@@ -115,9 +115,9 @@ namespace UnityEngine
 	public sealed class CharacterController : Collider
 	{
 		public float height = 2f;
-		public float radius = 0.5f;
+		internal float radius = 0.5f;
 		public Vector3 center = Vector3.zero;
-		public float stepOffset = 0.3f;
+		internal float stepOffset = 0.3f;
 		bool grounded;
 
 		public bool isGrounded { get { return grounded; } }
@@ -180,8 +180,8 @@ namespace UnityEngine
 	{
 		public bool useGravity = true;
 		public bool isKinematic;
-		public float mass = 1f;
-		public Vector3 velocity;
+		internal float mass = 1f;
+		internal Vector3 velocity;
 
 		public void AddForce(Vector3 force)
 		{

@@ -91,7 +91,7 @@ namespace UnityEngine
 		/// <summary>
 		/// The environment variable that names the file the prefs are kept in.
 		/// </summary>
-		public const string FileVariable = "GAME_PREFS_FILE";
+		internal const string FileVariable = "GAME_PREFS_FILE";
 
 		static Dictionary<string, JsonElement> values;
 		static string path;

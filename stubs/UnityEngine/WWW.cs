@@ -25,7 +25,7 @@ namespace UnityEngine
 	{
 		public string text { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
+		internal bool isDone { get { return true; } }
 
 		public WWW(string url) : this(url, null)
 		{
