@@ -1,5 +1,4 @@
 using System.Collections;
-using UnityEngine;
 
 /// <summary>
 /// Shows the currency just gained. Other windows hear it open and close, so a countdown can wait.

@@ -1,5 +1,4 @@
 public enum BackpackType
 {
-	JETPACK,
-	AUTO_TURRET
+	JETPACK
 }

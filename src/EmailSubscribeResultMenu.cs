@@ -1,5 +1,4 @@
 using System.Collections;
-using UnityEngine;
 
 /// <summary>
 /// Submits the confirmed email and age to the promo server and shows its answer; OK closes.

@@ -1,5 +1,5 @@
 /// <summary>
-/// The type of GameManager.currentMode; nothing sets or reads a value yet.
+/// The type of GameManager.currentMode; nothing sets or reads a value.
 /// </summary>
 public enum GameMode
 {

@@ -1,20 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's sprite quad. Art is blank here: it keeps the sprite it shows, its size, and the
-/// corner colours its mesh carries since the last UpdateColors.
+/// The game's sprite quad. Art is blank here: it keeps its size, and there is no mesh to recolour.
 /// </summary>
 public class GeekSprite : MonoBehaviour
 {
 	public SpriteConfigData config = new SpriteConfigData();
 
-	public GeekSpriteReference sprite;
-
 	[HideInInspector]
 	public QuadData quad = new QuadData();
-
-	[HideInInspector]
-	public Color[] meshColors;
 
 	/// <summary>
 	/// The quad's width and height in local units: the sprite's size times the config's scales
@@ -30,12 +24,10 @@ public class GeekSprite : MonoBehaviour
 
 	public void SwapSprite(GeekSpriteReference reference)
 	{
-		sprite = reference;
 		quad = reference.data;
 	}
 
 	public void UpdateColors()
 	{
-		meshColors = (Color[])config.colors.Clone();
 	}
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// An entity that can also write itself out as JSON; every encodable is read back the same way.
+/// An entity that can also write itself out as JSON.
 /// </summary>
 public interface IJSONEncodable : IJSONEntity
 {

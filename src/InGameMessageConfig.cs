@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A banner message for GameUI (OnShowMessage): text, the two gradient colours, and how long it
-/// stays; 0.1 s or less means 1.8 s.
+/// stays.
 /// </summary>
 public class InGameMessageConfig
 {

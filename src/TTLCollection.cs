@@ -2,22 +2,19 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Keyed entries that expire their TTL after being set, timed on the real clock (unaffected by
-/// timeScale) when realtime is true, else on game time.
+/// Keyed entries that expire their TTL after being set, on the real clock.
 /// </summary>
 public class TTLCollection<T>
 {
-	private readonly bool realtime;
 	private readonly Dictionary<string, TTLData<T>> entries = new Dictionary<string, TTLData<T>>();
 
 	public TTLCollection(bool realtime)
 	{
-		this.realtime = realtime;
 	}
 
 	private double now
 	{
-		get { return realtime ? Time.realtimeSinceStartup : Time.time; }
+		get { return Time.realtimeSinceStartup; }
 	}
 
 	/// <summary>

@@ -125,7 +125,7 @@ public class CloudTests
 	}
 
 	[Fact]
-	public void EntriesExpireOnTheirOwnClock()
+	public void EntriesExpireOnTheRealClock()
 	{
 		Isolated.Run(Expiry);
 	}
@@ -134,18 +134,12 @@ public class CloudTests
 	{
 		Play.Start();
 		TTLCollection<int> real = new TTLCollection<int>(true);
-		TTLCollection<int> game = new TTLCollection<int>(false);
 		real.Set("a", new TTLData<int>(7, 2));
-		game.Set("a", new TTLData<int>(7, 2));
 		Time.timeScale = 0;
 		Engine.Frames(30);
 		Assert.Equal(7, real.Get("a").data);
 		Engine.Frames(31);
 		Assert.Null(real.Get("a"));
-		Assert.NotNull(game.Get("a"));
-		Time.timeScale = 1;
-		Engine.Frames(61);
-		Assert.Null(game.Get("a"));
 		Assert.Null(real.Get("b"));
 	}
 
