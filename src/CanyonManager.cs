@@ -85,8 +85,7 @@ public class CanyonManager : MonoBehaviour
 
 	private IEnumerator Start()
 	{
-		// The flag is true when the saved value is 0, the reverse of what the key name says.
-		hasDoneTiltHint = PlayerPrefs.GetInt("hasDoneTiltHint", 0) == 0 ? true : false;
+		runner.hasDoneTiltHint = PlayerPrefs.GetInt("hasDoneTiltHint", 0) == 1 ? true : false;
 		
 		startingVolume = audio.volume;
 		GlobalSoundManager.GetInstance().FadeIn();

@@ -703,6 +703,7 @@ public class GameManager : StaticScript
 					}
 				}
 			}
+			int.TryParse(dataArray[1], out bestScore);
 			
 			return true;
 		}

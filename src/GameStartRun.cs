@@ -269,7 +269,14 @@ public static partial class GameStart
 				isLocked = true,
 				unlockLevel = 213,
 				costs = new ItemCost[] { new ItemCost() { type = ItemCostType.COINS, val = 1000 } },
-				levels = new CanyonLevelItem[] { Level(213, new CanyonStageItem[] { Stage(1, 2, 2, 0, 1) }, "Break the great urn to win") }
+				// The last level is the final one: its single section ends the map while the runner
+				// is still short of its bonus chamber, whose urn is then the winning one.
+				levels = new CanyonLevelItem[]
+				{
+					Level(213, new CanyonStageItem[] { Stage(3, 1, 1, 0, 1), Stage(4, 1, 1.2f, 0, 1) }, "Stars fill the bonus meter"),
+					Level(214, new CanyonStageItem[] { Stage(4, 1, 1.5f, 0, 1), Stage(4, 2, 2, 0, 1) }, "Shoot the turrets before they shoot you"),
+					Level(215, new CanyonStageItem[] { Stage(1, 2, 2, 0, 1) }, "Break the great urn to win")
+				}
 			}
 		};
 	}

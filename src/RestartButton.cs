@@ -16,6 +16,7 @@ public class RestartButton : MonoBehaviour {
 	void OnInputAction(InputElement target, InputElement.InputAction action, IInput input) {	
 		if (action == InputElement.InputAction.DOWN) {
 			// Reloads from the InitLoad scene on press rather than waiting for release.
+			Time.timeScale = 1;
 			Application.LoadLevel("InitLoad");
 		}
 	}

@@ -100,6 +100,7 @@ public class GearTests
 		Play.Tap("backButton");
 		Play.Tap("playButton", 90);
 		Assert.Equal(213, Find<CanyonManager>().map.currentCanyonLevel.id);
+		Assert.Same(Resources.Load("Canyon2/Canyon1"), Find<CanyonManager>().sectionMaterials[0].mainTexture);
 		Engine.Quit();
 		Assert.Empty(Engine.errors);
 	}

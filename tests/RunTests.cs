@@ -21,9 +21,11 @@ public class RunTests
 	}
 
 	[Fact]
-	public void ARunLaysOutSectionsAndItsGameOverBanksTheCoins()
+	public void ARunLaysOutSectionsAndItsGameOverBanksTheCoinsAndANewStartKeepsTheBest()
 	{
-		Isolated.Run(RunToGameOver);
+		string prefs = Isolated.NewPrefsFile();
+		Isolated.Run(prefs, RunToGameOver);
+		Isolated.Run(prefs, RunAgainToGameOver);
 	}
 
 	static void RunToGameOver()
@@ -46,6 +48,16 @@ public class RunTests
 		Assert.True(Play.IsOpen("MainMenu"));
 		Assert.Equal(wallet + earned, GameManager.GetInstance().coins.GetAmount());
 		Assert.Empty(Engine.errors);
+		System.AppContext.SetData("best", earned);
+	}
+
+	static void RunAgainToGameOver()
+	{
+		StartRun();
+		Assert.True(Runner().GetCoins() < (int)System.AppContext.GetData("best"));
+		Hit(1000);
+		Engine.Frames(90);
+		Assert.Contains("BEST " + System.AppContext.GetData("best"), Host.Labels());
 	}
 
 	[Fact]
@@ -84,7 +96,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void PauseStopsTimeAndHoldsTheSoundAndTiltTogglesAndRestartReloads()
+	public void PauseStopsTimeAndHoldsTheSoundAndTiltTogglesAndRestartWhilePausedRunsAgainWithoutTheTiltHint()
 	{
 		Isolated.Run(PauseMenu);
 	}
@@ -92,6 +104,10 @@ public class RunTests
 	static void PauseMenu()
 	{
 		StartRun();
+		Assert.Contains("TILT TO MOVE!", Host.Labels());
+		Input.SetAcceleration(new Vector3(0.3f, 0, 0));
+		Engine.Frames(5);
+		Input.SetAcceleration(Vector3.zero);
 		Play.Tap("pauseButton", 5);
 		Assert.True(Play.IsOpen("PauseMenu"));
 		Assert.Equal(0f, Time.timeScale);
@@ -105,9 +121,14 @@ public class RunTests
 		Assert.False(Play.IsOpen("PauseMenu"));
 		Assert.Equal(1f, Time.timeScale);
 		Character runner = Runner();
+		Play.Tap("pauseButton", 5);
 		Play.Tap("restartButton", 60);
 		Assert.True(runner == null);
 		Assert.True(Play.IsOpen("MainMenu"));
+		Play.Tap("playButton", 150);
+		Assert.True(Runner().transform.position.z < -5);
+		Assert.DoesNotContain("TILT TO MOVE!", Host.Labels());
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
