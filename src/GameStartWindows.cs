@@ -26,9 +26,15 @@ public static partial class GameStart
 			Purchase(menu.potions2Button, menu.potions2Text, IAPManager.IAP.LARGE_POTIONS);
 			Purchase(menu.unlockWeaponsButton, null, IAPManager.IAP.UNLOCK_WEAPONS);
 			Purchase(menu.unlockArmourButton, null, IAPManager.IAP.UNLOCK_ARMOUR);
+			Points(menu.menuSelector, "Coins1", menu.coins1Button, "Coins2", menu.coins2Button, "Coins3", menu.coins3Button, "Coins4", menu.coins4Button,
+				"Potions1", menu.potions1Button, "Potions2", menu.potions2Button, "UnlockWeapons", menu.unlockWeaponsButton, "UnlockArmour", menu.unlockArmourButton,
+				"FreeCoins", menu.freeCoinsButton, "FreePotions", menu.freePotionsButton, "RedeemCode", menu.redeemCodeButton, "Close", menu.closeButton);
 			menu.errorLabel.AddComponent<tk2dTextMesh>().text = "PURCHASE FAILED";
 		});
-		Window<ResurrectMenu>("ResurrectMenu", null);
+		Window<ResurrectMenu>("ResurrectMenu", delegate(ResurrectMenu menu)
+		{
+			Points(menu.menuSelector, "OK", menu.yesButton);
+		});
 		Window<GameOverMenu>("GameOverMenu", null);
 		Window<PauseMenu>("PauseMenu", delegate(PauseMenu menu)
 		{
@@ -40,9 +46,18 @@ public static partial class GameStart
 				menu.tiltButtons[i].tilt = i;
 			}
 		});
-		Window<Tutorial1Menu>("Tutorial1Menu", null);
-		Window<Tutorial1bMenu>("Tutorial1bMenu", null);
-		Window<Tutorial2Menu>("Tutorial2Menu", null);
+		Window<Tutorial1Menu>("Tutorial1Menu", delegate(Tutorial1Menu menu)
+		{
+			Points(menu.menuSelector, "OK", menu.resumeButton);
+		});
+		Window<Tutorial1bMenu>("Tutorial1bMenu", delegate(Tutorial1bMenu menu)
+		{
+			Points(menu.menuSelector, "OK", menu.resumeButton);
+		});
+		Window<Tutorial2Menu>("Tutorial2Menu", delegate(Tutorial2Menu menu)
+		{
+			Points(menu.menuSelector, "OK", menu.resumeButton);
+		});
 		Window<AlertMenu>("AlertMenu", null);
 		Window<AlertGainedCurrencyMenu>("AlertGainedCurrencyMenu", null);
 		Window<EmailSubscribeMenu>("EmailSubscribeMenu", delegate(EmailSubscribeMenu menu)
@@ -73,6 +88,9 @@ public static partial class GameStart
 			menu.contentPanel.menuSelector = menu.menuSelector;
 			menu.contentPanel.nextMultiplierLabel.transform.parent = menu.contentPanel.maxEquipInfo.transform;
 			menu.contentPanel.nextMultiplierNumLabel.transform.parent = menu.contentPanel.maxEquipInfo.transform;
+			// The store's unlock purchases, shown for a locked item.
+			Purchase((InputElement)Button(menu.contentPanel.unlockWeaponsNowButton, typeof(InputElement)), null, IAPManager.IAP.UNLOCK_WEAPONS);
+			Purchase((InputElement)Button(menu.contentPanel.unlockArmourNowButton, typeof(InputElement)), null, IAPManager.IAP.UNLOCK_ARMOUR);
 			menu.tokensInfo.gameObject.SetActive(false);
 			Wire(Add<CoinPanel>(menu.coinsPanel));
 			menu.menuElementPrefab = (GameObject)Resources.Load("GearMenuElement");
@@ -88,6 +106,9 @@ public static partial class GameStart
 				menu.gearTypeMenu.buttons.Add(button);
 			}
 			menu.scrollArea.content = menu.itemContainer.transform;
+			// The item list's highlight is the menu's own (GearUpMenu.Highlight).
+			Points(menu.menuSelector, "GearType", menu.gearTypeMenu, "ItemList", menu, "MainPanel", menu.contentPanel, "MainPanelClose", menu.contentPanel.closeButton,
+				"Coins", menu.coinsPanel.transform, "Next", menu.nextButton, "Back", menu.backButton);
 		});
 		// The runner's armour is painted from these (Character.RefreshOutfit).
 		foreach (string part in new string[] { "Helmet", "ChestPlate", "Gauntlets", "Greaves" })

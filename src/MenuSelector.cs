@@ -77,7 +77,7 @@ public class MenuSelector : MonoBehaviour
 
 	/// <summary>
 	/// Removes this menu from the stack, then resumes the topmost remaining menu whose name lacks
-	/// "Dallenex"; index 0 is never resumed by this loop.
+	/// "Dallenex".
 	/// </summary>
 	void OnDisable()
 	{
@@ -92,7 +92,7 @@ public class MenuSelector : MonoBehaviour
 		if (name.Contains("Dallenex"))
 			return;
 		
-		for (int n=currentMenus.Count-1; n>0; n--) {
+		for (int n=currentMenus.Count-1; n>=0; n--) {
 			if (!currentMenus[n].name.Contains("Dallenex")) {
 				currentMenus[n].Resume();
 				break;

@@ -68,12 +68,30 @@ public class StartTests
 	{
 		Input.ConnectJoystick("pad");
 		Play.Start();
-		Input.SetAxis("VerticalStandard", -1);
+		Pad(-1, "Submit");
+		Assert.True(Play.IsOpen("GearUpMenu"));
+		Pad(0, "Cancel");
+		Assert.True(Play.IsOpen("MainMenu"));
+		// Up from the first button wraps round to the store, an overlay over the main menu.
+		Pad(1, "Submit");
+		Assert.True(Play.IsOpen("StoreMenu"));
+		Pad(0, "Cancel");
+		Assert.False(Play.IsOpen("StoreMenu"));
+		Pad(1, "Submit");
+		Assert.True(Play.IsOpen("CanyonMenu3"));
+		Assert.Empty(Engine.errors);
+	}
+
+	/// <summary>
+	/// Moves the stick up (1) or down (-1) and back, then presses the button.
+	/// </summary>
+	static void Pad(float vertical, string button)
+	{
+		Input.SetAxis("VerticalStandard", vertical);
 		Engine.Frames(2);
 		Input.SetAxis("VerticalStandard", 0);
 		Engine.Frames(2);
-		Input.PressButton("Submit");
+		Input.PressButton(button);
 		Engine.Frames(30);
-		Assert.True(Play.IsOpen("GearUpMenu"));
 	}
 }
