@@ -51,6 +51,8 @@ public class TapjoyHandler : StaticScript {
 		userId = GameSettings.instance.userId;
 		// set user ID
 		TapjoyPlugin.SetUserID(userId);
+		// the first check of the currency server, now that it has the ids
+		TriggerInitialCheck();
 
 		// init alert handler
 		AlertHandlerTapjoy tapjoyAlertHandler = new AlertHandlerTapjoy();

@@ -17,8 +17,12 @@ public class VideoCriteria : ICriteria
 		isAvailable = results.Count > 0;
 	}
 
+	/// <summary>
+	/// Checks the inventory now: Vungle and AdColony answer at once, so IsMet reads their answer.
+	/// </summary>
 	public void Call()
 	{
+		VideoInventory.CheckForInventory(new List<VideoProvider>() { new VungleVideoProvider(), new AdColonyVideoProvider() { zoneId = GameSettings.instance.buildSettings.adColony.zones[0] } });
 	}
 
 	public bool IsMet()

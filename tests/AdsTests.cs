@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -50,13 +51,16 @@ public class AdsTests
 	static void FreeCoins()
 	{
 		Play.Start();
+		List<string> log = new List<string>();
+		Engine.logHandler = log.Add;
 		int coins = (int)GameSettings.instance.definition.startCoins;
 		Play.Tap("storeButton");
 		Play.Tap("freeCoinsButton");
-		Assert.Contains("TRY AN OFFER", Host.Labels());
-		Play.Tap("DAILY BONUS");
-		Assert.Equal(coins + 50, GameManager.GetInstance().coins.GetAmount());
-		Assert.True(Play.IsOpen("AlertGainedCurrencyMenu"));
+		Assert.Contains("500", Host.Labels());
+		Play.Tap("TRY AN OFFER");
+		Assert.Contains("EtceteraAndroid.showWebView(http://www.offers.example/)", log);
+		Assert.Equal(coins, GameManager.GetInstance().coins.GetAmount());
+		Assert.False(Play.IsOpen("AlertGainedCurrencyMenu"));
 	}
 
 	[Fact]
@@ -66,6 +70,7 @@ public class AdsTests
 		Isolated.Run(prefs, ReachLevel2);
 		Isolated.Run(prefs, CloseAlert);
 		Isolated.Run(prefs, NoAlert);
+		Isolated.Run(prefs, VideoAlert);
 	}
 
 	static void ReachLevel2()
@@ -89,6 +94,14 @@ public class AdsTests
 		Assert.False(Play.IsOpen("AlertMenu"));
 	}
 
+	static void VideoAlert()
+	{
+		((IList)GameSettings.instance.definition.data.data["alerts"]).Add(MiniJSON.jsonDecode("{\"id\":\"video\",\"title\":\"Watch\",\"buttons\":[{\"text\":\"OK\"}],\"criteria\":[{\"__type\":\"VideoCriteria\"}]}"));
+		Play.Start();
+		Assert.Contains("WATCH", Host.Labels());
+		Assert.DoesNotContain("LEVEL 2", Host.Labels());
+	}
+
 	[Fact]
 	public void ACoinsRemoteActionFromFlurryGrantsWithTheAlert()
 	{
@@ -103,6 +116,35 @@ public class AdsTests
 		Engine.Frames(5);
 		Assert.Equal(coins + 120, GameManager.GetInstance().coins.GetAmount());
 		Assert.Contains("+120 COINS", Host.Labels());
+	}
+
+	[Fact]
+	public void TheCurrencyServerCreditsOnceAtStart()
+	{
+		string prefs = Isolated.NewPrefsFile();
+		Isolated.Run(prefs, Credited);
+		Isolated.Run(prefs, NotAgain);
+	}
+
+	static void Credited()
+	{
+		PlayerPrefs.SetString("userId", "tester");
+		Servers.CurrencyServer.TestCredit("tester", 100, "Coins");
+		Play.Start();
+		int coins = (int)GameSettings.instance.definition.startCoins + 100;
+		Assert.Equal(coins, GameManager.GetInstance().coins.GetAmount());
+		Assert.Contains("+100 COINS", Host.Labels());
+		Engine.SetPaused(true);
+		Engine.SetPaused(false);
+		Engine.Frames(5);
+		Assert.Equal(coins, GameManager.GetInstance().coins.GetAmount());
+		Engine.Quit();
+	}
+
+	static void NotAgain()
+	{
+		Play.Start();
+		Assert.Equal((int)GameSettings.instance.definition.startCoins + 100, GameManager.GetInstance().coins.GetAmount());
 	}
 
 	[Fact]
