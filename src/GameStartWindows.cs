@@ -74,7 +74,10 @@ public static partial class GameStart
 			menu.ageInput.minLength = 1;
 		});
 		Window<EmailSubscribeResultMenu>("EmailSubscribeResultMenu", null);
-		Window<RedeemCodeMenu>("RedeemCodeMenu", null);
+		Window<RedeemCodeMenu>("RedeemCodeMenu", delegate(RedeemCodeMenu menu)
+		{
+			menu.codeInput.textMesh.text = "CODE";
+		});
 		Window<GetFreeCoinsMenu>("GetFreeCoinsMenu", delegate(GetFreeCoinsMenu menu)
 		{
 			menu.buttonPrefab = ((GameObject)Resources.Load("FreeCoinsButton")).GetComponent<FreeCoinsButton>();

@@ -1,17 +1,22 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 public class EmailTests
 {
 	[Fact]
-	public void AnEmailIsAcceptedOnceAndARepeatIsRefused()
+	public void AnEmailIsAcceptedOnceAndItsMailedCodeGivesThePotionsOnce()
 	{
-		Isolated.Run(Subscribe);
+		string prefs = Isolated.NewPrefsFile();
+		Isolated.Run(prefs, Subscribe);
+		Isolated.Run(prefs, PotionsKept);
 	}
 
 	static void Subscribe()
 	{
 		Play.Start();
+		List<string> log = new List<string>();
+		Engine.logHandler = log.Add;
 		Play.Tap("storeButton");
 		foreach (string answer in new[] { "THANK YOU", "ALREADY REGISTERED" })
 		{
@@ -25,7 +30,25 @@ public class EmailTests
 			Play.Tap("c2_okButton");
 			Assert.False(Play.IsOpen("EmailSubscribeMenu"));
 		}
+		// The mail ends with the code.
+		string mail = log.Find(l => l.StartsWith("PromoServer mail to me@mail.example"));
+		Play.Tap("redeemCodeButton");
+		Enter("codeInput", mail.Substring(mail.LastIndexOf(' ') + 1));
+		Play.Tap("redeemButton");
+		Assert.Contains("+3 POTIONS", Host.Labels());
+		Assert.Equal(3, GameManager.GetInstance().potions.GetAmount());
+		Play.Tap("okButton");
+		Play.Tap("redeemButton");
+		Assert.Contains("THIS CODE HAS ALREADY BEEN USED", Host.Labels());
+		Assert.Equal(3, GameManager.GetInstance().potions.GetAmount());
+		Engine.Quit();
 		Assert.Empty(Engine.errors);
+	}
+
+	static void PotionsKept()
+	{
+		Play.Start();
+		Assert.Equal(3, GameManager.GetInstance().potions.GetAmount());
 	}
 
 	[Fact]
