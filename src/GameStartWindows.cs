@@ -91,6 +91,8 @@ public static partial class GameStart
 			menu.contentPanel.menuSelector = menu.menuSelector;
 			menu.contentPanel.nextMultiplierLabel.transform.parent = menu.contentPanel.maxEquipInfo.transform;
 			menu.contentPanel.nextMultiplierNumLabel.transform.parent = menu.contentPanel.maxEquipInfo.transform;
+			// No item is shown yet, so there is nothing to buy until one opens the panel.
+			menu.contentPanel.buySelectButton.gameObject.SetActive(false);
 			// The store's unlock purchases, shown for a locked item.
 			Purchase((InputElement)Button(menu.contentPanel.unlockWeaponsNowButton, typeof(InputElement)), null, IAPManager.IAP.UNLOCK_WEAPONS);
 			Purchase((InputElement)Button(menu.contentPanel.unlockArmourNowButton, typeof(InputElement)), null, IAPManager.IAP.UNLOCK_ARMOUR);

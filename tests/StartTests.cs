@@ -70,6 +70,9 @@ public class StartTests
 		Play.Start();
 		Pad(-1, "Submit");
 		Assert.True(Play.IsOpen("GearUpMenu"));
+		// Down past the item list to the info panel, which no item has opened yet.
+		Pad(-1, null);
+		Pad(-1, "Submit");
 		Pad(0, "Cancel");
 		Assert.True(Play.IsOpen("MainMenu"));
 		// Up from the first button wraps round to the store, an overlay over the main menu.
@@ -83,7 +86,7 @@ public class StartTests
 	}
 
 	/// <summary>
-	/// Moves the stick up (1) or down (-1) and back, then presses the button.
+	/// Moves the stick up (1) or down (-1) and back, then presses the button, if any.
 	/// </summary>
 	static void Pad(float vertical, string button)
 	{
@@ -91,7 +94,8 @@ public class StartTests
 		Engine.Frames(2);
 		Input.SetAxis("VerticalStandard", 0);
 		Engine.Frames(2);
-		Input.PressButton(button);
+		if (button != null)
+			Input.PressButton(button);
 		Engine.Frames(30);
 	}
 }
