@@ -87,8 +87,9 @@ public static partial class GameStart
 			// One info panel and one selector, as in the editor: the duplicates leave the prefab.
 			menu.gearInfoPanel.transform.parent = null;
 			menu.gearInfoPanel = menu.contentPanel;
-			menu.contentPanel.menuSelector.transform.parent = null;
-			menu.contentPanel.menuSelector = menu.menuSelector;
+			menu.menuSelector.transform.parent = null;
+			menu.menuSelector = menu.contentPanel.menuSelector;
+			menu.menuSelector.transform.parent = menu.transform;
 			menu.contentPanel.nextMultiplierLabel.transform.parent = menu.contentPanel.maxEquipInfo.transform;
 			menu.contentPanel.nextMultiplierNumLabel.transform.parent = menu.contentPanel.maxEquipInfo.transform;
 			// No item is shown yet, so there is nothing to buy until one opens the panel.

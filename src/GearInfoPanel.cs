@@ -54,6 +54,7 @@ public class GearInfoPanel : MonoBehaviour
         }
         else if (direction == -1)
         {
+            this.Unhighlight();
             this.closeButton.Highlight();
         }
         return true;
@@ -374,7 +375,7 @@ public class GearInfoPanel : MonoBehaviour
 
     public tk2dTextMesh nextMultiplierNumLabel;
 
-    public MenuSelector menuSelector;
+    public GearUpMenuSelector menuSelector;
 
     public AudioClip openClip;
 

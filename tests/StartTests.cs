@@ -68,11 +68,29 @@ public class StartTests
 	{
 		Input.ConnectJoystick("pad");
 		Play.Start();
+		GameManager game = GameManager.GetInstance();
+		// What a crate does: the right zapper is won.
+		HandItem zapper = game.wardrobe.GetHandItemById(103);
+		game.UnlockItem(zapper);
+		game.FinishUnlockingItems();
 		Pad(-1, "Submit");
 		Assert.True(Play.IsOpen("GearUpMenu"));
-		// Down past the item list to the info panel, which no item has opened yet.
+		// Right along the gear types to the right hand, then down its list past the zapper to the
+		// info panel, which no item has opened yet.
+		Pad(1, "Submit", "HorizontalStandard");
 		Pad(-1, null);
 		Pad(-1, "Submit");
+		// Up to the zapper, whose panel opens.
+		Pad(1, "Submit");
+		// The first press equips the zapper, the second upgrades it.
+		Pad(0, "Submit");
+		Pad(0, "Submit");
+		Assert.Equal(103001, zapper.upgradeLevel.id);
+		Assert.Equal(0, game.coins.GetAmount());
+		// Left to the panel's close button: Submit closes it and buys nothing.
+		Pad(-1, "Submit", "HorizontalStandard");
+		Assert.False(((GearInfoPanel)GameObject.FindObjectOfType(typeof(GearInfoPanel))).isOpen);
+		Assert.False(Play.IsOpen("StoreMenu"));
 		Pad(0, "Cancel");
 		Assert.True(Play.IsOpen("MainMenu"));
 		// Up from the first button wraps round to the store, an overlay over the main menu.
@@ -86,13 +104,13 @@ public class StartTests
 	}
 
 	/// <summary>
-	/// Moves the stick up (1) or down (-1) and back, then presses the button, if any.
+	/// Moves the stick up or right (1), down or left (-1) and back, then presses the button, if any.
 	/// </summary>
-	static void Pad(float vertical, string button)
+	static void Pad(float value, string button, string axis = "VerticalStandard")
 	{
-		Input.SetAxis("VerticalStandard", vertical);
+		Input.SetAxis(axis, value);
 		Engine.Frames(2);
-		Input.SetAxis("VerticalStandard", 0);
+		Input.SetAxis(axis, 0);
 		Engine.Frames(2);
 		if (button != null)
 			Input.PressButton(button);
