@@ -16,7 +16,11 @@ public class AmmoDisplay : MonoBehaviour
 
 	public void SetWeapon(CharacterWeapon weapon)
 	{
+		if (this.weapon != null)
+			this.weapon.onUpdateAmmo -= HandleWeapononUpdateAmmo;
 		this.weapon = weapon;
+		if (enabled && gameObject.activeInHierarchy)
+			weapon.onUpdateAmmo += HandleWeapononUpdateAmmo;
 		// Shows the current count at once instead of waiting for the next ammo event.
 		HandleWeapononUpdateAmmo(weapon.GetAmmo());
 	}
@@ -43,7 +47,8 @@ public class AmmoDisplay : MonoBehaviour
 
 	void OnEnable()
 	{
-		// Skips subscribing when no weapon is set yet; SetWeapon does not subscribe on its own.
+		// Skips subscribing when no weapon is set yet; SetWeapon subscribes a display that is
+		// already enabled.
 		if (weapon != null)
 			weapon.onUpdateAmmo += HandleWeapononUpdateAmmo;
 	}

@@ -434,7 +434,7 @@ public class CanyonManager : MonoBehaviour
 			if (GameSettings.instance.definition.GetRawplotItem(ref rp, "UsePotions"))
 			{
 				rp.stringParamOne = (resurrectCount + 1).ToString();
-				rp.stringParamTwo = (map.currentLevelId - 209).ToString();
+				rp.stringParamTwo = (map.currentCanyonLevel.id - 209).ToString();
 				
 				Rawplot.Track(rp);
 			}

@@ -1159,12 +1159,17 @@ public class Character : MonoBehaviour
 		StartCoroutine("DoShield", 6.0f);
 	}
 	
+	private Shader prevShader;
+
 	private IEnumerator DoShield(float length) {
 		Debug.Log("DoShield - shieldShader:" + shieldShader);
 		// Only the skin renderer's shader is saved and later restored onto every armour part too,
 		// so all of them end up with the skin's shader. sharedMaterial changes affect every
-		// renderer that uses the same material.
-		var prevShader = skinRenderer.sharedMaterial.shader;
+		// renderer that uses the same material. A restart while shielded keeps the shader saved
+		// before the shield.
+		if (!isShielded) {
+			prevShader = skinRenderer.sharedMaterial.shader;
+		}
 		foreach (var go in activeArmourParts) {
 			go.renderer.sharedMaterial.shader = shieldShader;
 			go.renderer.sharedMaterial.SetFloat("_FlashSpeed", 2.0f);
@@ -1199,6 +1204,8 @@ public class Character : MonoBehaviour
 			face.ChangeExpression(EyeType.LOOK_DOWN, MouthType.OH);
 			face.QueueExpression(EyeType.ANGRY_THIN, MouthType.SMILE);
 			animManager.postAnimExpression = new MonkeyFaceExpression(EyeType.ANGRY_THIN, MouthType.SMILE);
+			hasChangedLeftHand = item.itemType == ItemType.LEFT_HAND;
+			hasChangedRightHand = item.itemType == ItemType.RIGHT_HAND;
 			
 			mainOutfit.SetHandItem(item as HandItem);
 			RefreshHands();
@@ -1305,7 +1312,7 @@ public class Character : MonoBehaviour
 						texName1 += "_LO";
 					}
 					var tex1 = wardrobe.GetTextureByName(texName1);
-					debugStr += "item.textureName:" + item.textureName + ", tex1:" + tex1 + ", tex1.w:" + tex1.width + ", item.isTextureLo:" + item.isTextureLo + "\n"; 
+					debugStr += "item.textureName:" + item.textureName + ", tex1:" + tex1 + ", tex1.w:" + (tex1 != null ? tex1.width : 0) + ", item.isTextureLo:" + item.isTextureLo + "\n"; 
 					if (tex1 != null) {
 						// Parts are authored for a 1024 texture, or 512 for the _LO set. For
 						// example, texW 512 with low-res parts gives texScale 1 and posScale 0.5,
@@ -1375,8 +1382,7 @@ public class Character : MonoBehaviour
 					item.SetActive(true);
 					leftWeapon = item.GetComponent<CharacterWeapon>();
 					leftWeapon.InitAmmo(mainOutfit.leftHandItem.startAmmo, mainOutfit.leftHandItem.pickupAmmo);
-					// The hasChanged flags are checked here but only ever cleared in this file, so
-					// OnEquip runs only if they are set elsewhere.
+					// OnEquipItem sets the flag of the hand it equips, so OnEquip runs once.
 					if (hasChangedLeftHand) {
 						leftWeapon.OnEquip();
 						hasChangedLeftHand = false;

@@ -16,8 +16,8 @@ public class CharacterCamera : MonoBehaviour
 		gearUpCamPos.parent = base.transform.parent;
 		Vector3[] array = new Vector3[3];
 		array[0] = gearUpCamPos.localPosition;
-		// The midpoint is taken as half the difference, offset 4 units on x, to bend the path.
-		array[1] = new Vector3((gearUpCamPos.localPosition.x - base.gameObject.transform.localPosition.x) / 2f - 4f, (gearUpCamPos.localPosition.y - base.gameObject.transform.localPosition.y) / 2f, (gearUpCamPos.localPosition.z - base.gameObject.transform.localPosition.z) / 2f);
+		// The midpoint, offset 4 units on x, bends the path.
+		array[1] = new Vector3((gearUpCamPos.localPosition.x + base.gameObject.transform.localPosition.x) / 2f - 4f, (gearUpCamPos.localPosition.y + base.gameObject.transform.localPosition.y) / 2f, (gearUpCamPos.localPosition.z + base.gameObject.transform.localPosition.z) / 2f);
 		array[2] = base.gameObject.transform.localPosition;
 		// This snaps to the path start so the tween begins at the gear-up view.
 		base.gameObject.transform.localPosition = array[0];

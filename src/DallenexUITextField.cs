@@ -56,7 +56,7 @@ public class DallenexUITextField : MonoBehaviour
 		defaultText = inputText;
 		
 		startCol1 = textMesh.color;
-		startCol2 = textMesh.color;
+		startCol2 = textMesh.color2;
 	}
 
 	public void ResetToDefault(){
@@ -106,6 +106,8 @@ public class DallenexUITextField : MonoBehaviour
 						{
 							submit();
 						}
+						// StopInput has drawn the final text; nothing is typed or drawn after it.
+						return;
 					}
 			    	else 
 					{
@@ -199,7 +201,10 @@ public class DallenexUITextField : MonoBehaviour
 		// Hard cut keeps the first maxLength characters, unlike the display, which keeps the last
 		// ones.
 		if(inputText.Length > maxLength) 
-            textMesh.text = inputText = inputText.Substring(0, maxLength);
+		{
+            inputText = inputText.Substring(0, maxLength);
+			UpdateToInputText();
+		}
 		
 		textMesh.Commit();
 	}

@@ -52,9 +52,9 @@ public class DefaultButton : MonoBehaviour
 		UpdatePositions();
 		if (inputElement == null)
 		{
-			// OnEnable runs before Start, so an element found here is not subscribed until the
-			// next enable.
+			// OnEnable runs before Start, so an element found here is subscribed here.
 			inputElement = GetComponent<InputElement>();
+			OnEnable();
 		}
 	}
 

@@ -114,7 +114,7 @@ public class EmailSubscribeMenu : Window2
 		c2_messageLabel.UpdateText("SUBMITTING...");
 		c2_messageLabel.Commit();
 		
-		AuthWWW www = new AuthWWW("http://www.promo-server.example/promocodes/register.php", GameSettings.instance.buildSettings.projectKey);
+		AuthWWW www = new AuthWWW("https://www.promo-server.example/promocodes/register.php", GameSettings.instance.buildSettings.projectKey);
 		www.form.Add("email", email);
 		www.form.Add("age", age);
 		www.form.Add("project_id", 9);

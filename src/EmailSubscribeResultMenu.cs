@@ -33,7 +33,7 @@ public class EmailSubscribeResultMenu : Window2
 		okButton.gameObject.SetActive(false);
 		ShowMessage("SUBMITTING...");
 
-		AuthWWW www = new AuthWWW("http://www.promo-server.example/promocodes/register.php", GameSettings.instance.buildSettings.projectKey);
+		AuthWWW www = new AuthWWW("https://www.promo-server.example/promocodes/register.php", GameSettings.instance.buildSettings.projectKey);
 		www.form.Add("email", param.email);
 		www.form.Add("age", param.age);
 		www.form.Add("project_id", 9);

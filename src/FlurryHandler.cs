@@ -75,7 +75,7 @@ public class FlurryHandler : StaticScript {
 	void OnNewSession(){
 		// Runs on start and on every new session, restarting the Flurry session and prefetching
 		// the default ad space.
-		FlurryAndroid.setContinueSessionMillis(180);
+		FlurryAndroid.setContinueSessionMillis(180000);
 		bool enableCrashReports = false;
 		
 		FlurryAndroid.onStartSession(GameSettings.instance.buildSettings.flurry.appKey, 

@@ -211,6 +211,7 @@ public class GameManager : StaticScript
 	private void OnDisable()
 	{
 		StoreManager.OnPurchaseSuccess -= HandleProductPurchaseSuccess;
+		StoreManager.OnExistingPurchasesUpdated -= HandleStoreManagerOnExistingPurchasesUpdated;
 	}
 	
 	void HandleProductPurchaseSuccess (StorePurchase purchase)

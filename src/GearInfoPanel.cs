@@ -34,7 +34,11 @@ public class GearInfoPanel : MonoBehaviour
 
     private void HandleProductPurchaseSuccess(StorePurchase purchase)
     {
-        this.UpdatePurchasedState();
+        // The panel is enabled with the gear menu, before any item has opened it.
+        if (this.item != null)
+        {
+            this.UpdatePurchasedState();
+        }
     }
 
     /// <summary>

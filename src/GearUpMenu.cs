@@ -451,9 +451,9 @@ public class GearUpMenu : Window2
                 if (lastHighlighted <= 3)
                     scrollArea.ScrollToVertical(0);
                 else if (lastHighlighted <= 7)
-                    scrollArea.ScrollToVertical(4.0f / (1 + lastHighlighted));
+                    scrollArea.ScrollToVertical(4.0f / (1 + itemDispList.Count));
                 else
-                    scrollArea.ScrollToVertical(6.0f / (1 + lastHighlighted));
+                    scrollArea.ScrollToVertical(6.0f / (1 + itemDispList.Count));
             
             }
         }

@@ -18,7 +18,9 @@ public class HealthInfo : MonoBehaviour
     private void OnEnable()
 	{
         character.onChangedHealth += HandleCharacteronChangedHealth;
-        // Called once on enable so the label is correct before any change arrives.
+        // Called once on enable so the label is correct before any change arrives; the icon
+        // does not spin for it.
+        previousHealth = character.GetHealth();
         HandleCharacteronChangedHealth(character.GetHealth());
 	}
 

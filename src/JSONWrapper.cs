@@ -131,7 +131,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
 
         // Parses the stored value's text, so both a boolean and a string such as "true" are
         // accepted.
-        return bool.TryParse(data[name].ToString(), out target);
+        return bool.TryParse(System.Convert.ToString(data[name]), out target);
     }
 
     public T GetEnum<T>(string name, T defaultVal)
@@ -184,7 +184,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
         if (!IsValid() || !data.Contains(name))
             return false;
 
-        return int.TryParse(data[name].ToString(), out target);
+        return int.TryParse(System.Convert.ToString(data[name]), out target);
     }
 
     public int GetInt(string name, int defaultVal)
@@ -200,7 +200,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
         if (!IsValid() || !data.Contains(name))
             return false;
 
-        return long.TryParse(data[name].ToString(), out target);
+        return long.TryParse(System.Convert.ToString(data[name]), out target);
     }
 
     public long GetLong(string name, long defaultVal)
@@ -216,7 +216,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
         if (!IsValid() || !data.Contains(name))
             return false;
 
-        return double.TryParse(data[name].ToString(), out target);
+        return double.TryParse(System.Convert.ToString(data[name]), out target);
     }
 
     public bool Get(string name, ref float target)
@@ -224,7 +224,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
         if (!IsValid() || !data.Contains(name))
             return false;
 
-        return float.TryParse(data[name].ToString(), out target);
+        return float.TryParse(System.Convert.ToString(data[name]), out target);
     }
 
     public float GetFloat(string name, float defaultVal)

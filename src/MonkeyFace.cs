@@ -285,6 +285,8 @@ public class MonkeyFace : MonoBehaviour
 		CancelInvoke("ResetLook");
 		CancelInvoke("DoIdleFace");
 		CancelInvoke("UndoBlink");
+		CancelInvoke("BlowRaspberry1");
+		CancelInvoke("BlowRaspberry2");
 	}
 
 	void Blink() {

@@ -43,7 +43,7 @@ public class NormalisedViewCamera : MonoBehaviour
 
 		if (lockPosition) {
 			transform.localPosition = Vector3.zero;
-			transform.localScale = Vector3.zero;
+			transform.localScale = Vector3.one;
 			transform.localRotation = Quaternion.identity;
 		}
 

@@ -169,13 +169,11 @@ public class Outfit
 		return backpackItem;
 	}
 
-    /// <summary>
-    /// The onUpdated event is checked but never invoked here, so its subscribers are not called.
-    /// </summary>
     public void OnUpdated()
     {
         if (onUpdated != null)
         {
+            onUpdated();
         }
 
         // Before Init finishes this does nothing, so restoring the outfit never writes back to

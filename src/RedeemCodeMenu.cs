@@ -43,7 +43,7 @@ public class RedeemCodeMenu : Window2
 	/// </summary>
 	private void Redeem(string code)
 	{
-		AuthWWW www = new AuthWWW("http://www.promo-server.example/promocodes/redeem.php", GameSettings.instance.buildSettings.projectKey);
+		AuthWWW www = new AuthWWW("https://www.promo-server.example/promocodes/redeem.php", GameSettings.instance.buildSettings.projectKey);
 		www.form.Add("code", code);
 		www.form.Add("project_id", 9);
 		www.Send(delegate(AuthWWW.Result result)

@@ -101,6 +101,7 @@ public class ResurrectMenu : Window2
 
 	private void OpenStore()
 	{
+		isPaused = true;
 		WindowManager2.GetInstance("Alerts").OpenWindowOverlay("StoreMenu", new StoreMenuParams
 		{
 			closeFunc = Resume
@@ -123,10 +124,11 @@ public class ResurrectMenu : Window2
 
 	private void OnApplicationPause(bool isPause)
 	{
-		if (!isPause)
+		if (!isPause && !isPaused)
 		{
 			// Returning from the background restarts the countdown after 6 seconds in case no
-			// resume message arrives, for example after an ad.
+			// resume message arrives, for example after an ad. While the store is open, its
+			// closeFunc resumes instead.
 			StartCoroutine("FailSafe");
 		}
 	}
@@ -145,8 +147,11 @@ public class ResurrectMenu : Window2
 
 	public void Resume()
 	{
-		// Cancels the pending FailSafe so the countdown is not started twice.
+		// Cancels the pending FailSafe and a running countdown so the countdown is not started
+		// twice.
 		StopCoroutine("FailSafe");
+		StopCoroutine("Countdown");
+		isPaused = false;
 		CheckAmount();
 		potionCurrentLabel.text = string.Empty + GameManager.GetInstance().potions.GetAmount();
 		potionCurrentLabel.Commit();
@@ -209,8 +214,8 @@ public class ResurrectMenu : Window2
 		int count = 5;
 		while (count > 0)
 		{
-			// isPaused is never set in the code shown, so this branch does not run; pausing is
-			// done by stopping the coroutine.
+			// isPaused is set only while the store is open, when the countdown is already
+			// stopped, so this branch does not run; pausing is done by stopping the coroutine.
 			if (isPaused)
 			{
 				yield return null;

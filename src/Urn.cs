@@ -26,6 +26,7 @@ public class Urn : Target
 	{
 		// This resets state on reuse from the pool.
 		isDead = false;
+		collider.enabled = true;
 		liveUrn.SetActive(!isDead);
 		deadUrn.SetActive(isDead);
 		if (isAutoDestruct)

@@ -89,6 +89,9 @@ public class VungleHandler : StaticScript {
 	#region Static Functions
 
 	public static void DisplayAd() {
+		// A plain ad pays nothing, so the last incentivized ad's reward is cleared.
+		instance.currentCurrencyID = string.Empty;
+		instance.currentAmount = 0;
 		VungleAndroid.displayAdvert();
 	}
 

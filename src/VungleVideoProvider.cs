@@ -16,6 +16,10 @@ public class VungleVideoProvider : VideoProvider
     {
         if (!GameSettings.instance.definition.vungleEnabled)
         {
+            if (isFire)
+            {
+                VideoInventory.FireInventoryCheckUpdate();
+            }
             return;
         }
         bool flag = VungleHandler.CheckIfAdIsAvailable();

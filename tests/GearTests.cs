@@ -60,6 +60,11 @@ public class GearTests
 		Assert.Equal(110001, helmet.upgradeLevel.id);
 		Assert.Equal(0, game.coins.GetAmount());
 		Play.Tap("gearUpButton");
+		// A purchase that succeeds before any item has opened the info panel.
+		com.renrorel.market.Market.TestPayNextPurchase();
+		Play.Tap("unlockArmourNowButton");
+		Assert.False(game.wardrobe.GetClothingItemById(111).isLocked);
+		Assert.Empty(Engine.errors);
 		Play.Tap("RIGHT_HAND");
 		Play.Tap("BLASTER");
 		Play.Tap("buySelectButton");

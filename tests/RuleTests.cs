@@ -71,4 +71,13 @@ public class RuleTests
 		Assert.True(new GameLevelCriteria() { level = 0, op = ">" }.IsMet());
 		Assert.False(new GameLevelCriteria() { level = 1, op = "!=" }.IsMet());
 	}
+
+	[Fact]
+	public void AnExplicitNullReadsAsTheDefault()
+	{
+		JSONWrapper json = new JSONWrapper("{\"a\":null}");
+		Assert.Equal(5, json.GetInt("a", 5));
+		Assert.True(json.GetBool("a", true));
+		Assert.Equal(1.5f, json.GetFloat("a", 1.5f));
+	}
 }

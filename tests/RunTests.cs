@@ -91,7 +91,18 @@ public class RunTests
 		Assert.Null(Host.FindInput("yesButton"));
 		Play.Tap("buyButton", 10);
 		Assert.True(Play.IsOpen("StoreMenu"));
-		Play.Tap("closeButton", 200);
+		// A purchase dialog takes the app to the background and back: the countdown waits for the
+		// store.
+		Engine.SetPaused(true);
+		Engine.SetPaused(false);
+		Engine.Frames(400);
+		Assert.True(Play.IsOpen("ResurrectMenu"));
+		Play.Tap("closeButton", 60);
+		// The earned-currency alert closing resumes it again: one countdown, from the top.
+		Messenger.postMessage(GameMessageType.OnCloseCurrencyEarned);
+		Engine.Frames(100);
+		Assert.True(Play.IsOpen("ResurrectMenu"));
+		Engine.Frames(100);
 		Assert.True(Play.IsOpen("GameOverMenu"));
 	}
 
@@ -196,7 +207,7 @@ public class RunTests
 	{
 		StartRun();
 		CanyonSection section = Runner().canyonManager.currentSection;
-		GameObject urnObject = (GameObject)Object.Instantiate(Resources.Load("Urn"), Runner().transform.position + new Vector3(0, 0, -20), Quaternion.identity);
+		GameObject urnObject = Spawner2.Spawn((GameObject)Resources.Load("Urn"), Runner().transform.position + new Vector3(0, 0, -20), Quaternion.identity);
 		Target urn = urnObject.GetComponentInChildren<Target>();
 		urn.Init(Runner(), section);
 		int deaths = 0;
@@ -210,5 +221,10 @@ public class RunTests
 		Assert.True(urn.isDead);
 		Assert.Equal(1, deaths);
 		Assert.True(section.consumables.Count > loot);
+		// Back from the pool, the urn can be hit again.
+		Spawner2.Destroy2(urnObject);
+		Assert.Same(urnObject, Spawner2.Spawn((GameObject)Resources.Load("Urn"), Vector3.zero, Quaternion.identity));
+		Assert.False(urn.isDead);
+		Assert.True(urn.collider.enabled);
 	}
 }

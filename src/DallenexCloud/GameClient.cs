@@ -65,8 +65,7 @@ namespace DallenexCloud {
 		}
 
 		public float SecondsUntil(MongoDate date) {
-			// Divides whole seconds by 100, so 300 seconds gives 3.
-			return (date - serverAdjustedUTC).sec / 100f;
+			return (date - serverAdjustedUTC).sec;
 		}
 
 		public string serverAddress{ get; private set; }

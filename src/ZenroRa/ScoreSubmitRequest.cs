@@ -18,8 +18,7 @@ namespace ZenroRa
 		{
 			Dictionary<string, string> ret = new Dictionary<string, string>();
 			
-			// Formatted with the current culture, so the decimal separator may vary.
-			ret.Add ("score", score.ToString ());
+			ret.Add ("score", score.ToString (System.Globalization.CultureInfo.InvariantCulture));
 			
 			return ret;
 		}
