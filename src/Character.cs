@@ -193,8 +193,7 @@ public class Character : MonoBehaviour
 		animationComp["Gun1-2_Recoil_Light_L"].layer = 2;
 		animationComp["Gun1-2_Recoil_Light_L"].weight = 1.0f;
 		animationComp["Gun1-2_Recoil_Light_R"].layer = 2;
-		// This overrides the layer 2 set just above, leaving the right recoil on layer 1.
-		animationComp["Gun1-2_Recoil_Light_R"].layer = 1;
+		animationComp["Gun1-2_Recoil_Light_R"].weight = 1.0f;
 		
 		if (GetComponentInChildren<SkinnedMeshRenderer>() != null) {
 			var meshRends = GetComponentsInChildren<SkinnedMeshRenderer>();

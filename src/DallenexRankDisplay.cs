@@ -34,7 +34,12 @@ public class DallenexRankDisplay : MonoBehaviour {
     }
 
     void OnEnable() {
+        // A display disabled before its result came back asks again.
+        bool wasDisabled = !isAlive;
         isAlive = true;
+        if( wasDisabled ) {
+            Start();
+        }
     }
 
     void OnDisable() {

@@ -72,6 +72,7 @@ public class GlobalSoundManager : MonoBehaviour {
 	{
 		Debug.Log("FadeIn");
 		if (!audio.isPlaying) {
+			audio.volume = 0f;
 			audio.Play();
 		}
 		// Ramps from the current volume to mainVolume over one second.
