@@ -34,7 +34,8 @@ public class DallenexRankDisplay : MonoBehaviour {
     }
 
     void OnEnable() {
-        // A display disabled before its result came back asks again.
+        // A result that came while the display was disabled was dropped, so a re-enabled display
+        // shows the cached rank or asks again.
         bool wasDisabled = !isAlive;
         isAlive = true;
         if( wasDisabled ) {
