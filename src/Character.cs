@@ -1246,7 +1246,7 @@ public class Character : MonoBehaviour
 		var healthBonus = 0;
 		var armourBonus = 0;
 		float damageBonus = 0;
-		var isLowRes = CustomQualityManager.GetLevel() < 2;
+		var isLowRes = CustomQualityManager.GetLevel() < 1;
 		// For an empty outfit nothing is repainted, the face toggles stay as they were and the
 		// stats are not updated; only the armour meshes are turned off.
 		if (!outfit.isEmpty) {

@@ -27,11 +27,11 @@ public class CustomMaterialManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// Below quality level 2 the materials keep whatever texture they already have; only high
-	/// quality swaps textures.
+	/// At quality level 0 the materials keep whatever texture they already have; only level 1
+	/// (the wider screens) swaps in the high textures.
 	/// </summary>
 	void Start () {
-		bool useHi = CustomQualityManager.GetLevel() >= 2;
+		bool useHi = CustomQualityManager.GetLevel() >= 1;
 		for (int i = 0, max = this.mats.Length; i < max; i++)
 		{
 			if (!useHi) {

@@ -56,7 +56,7 @@ public class DallenexRankDisplay : MonoBehaviour {
             return;
         }
         // The dots start before the branch. For the friends types with no Facebook login no
-        // request is sent, so the dots keep cycling.
+        // request is sent, so the dots stop and "--" shows at once.
         StartCoroutine("UpdateText");
         if( rankType == RankType.Progress ) {
             DallenexClientAPI.instance.HandleRequest<ProgressRankRequest, ProgressRankRequestResult>(
@@ -108,6 +108,10 @@ public class DallenexRankDisplay : MonoBehaviour {
                         textMesh.Commit();
                     }
                 );
+            }else{
+                StopCoroutine("UpdateText");
+                textMesh.text = "--";
+                textMesh.Commit();
             }
         }else if( rankType == RankType.LeaderBoard ) {
             DallenexClientAPI.instance.HandleRequest<LeaderboardRankRequest, LeaderboardRankRequestResult>(
@@ -154,6 +158,10 @@ public class DallenexRankDisplay : MonoBehaviour {
                         textMesh.Commit();                        
                     }
                 );
+            }else{
+                StopCoroutine("UpdateText");
+                textMesh.text = "--";
+                textMesh.Commit();
             }
         }
     }
