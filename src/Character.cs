@@ -148,6 +148,7 @@ public class Character : MonoBehaviour
 	public SkinnedMeshRenderer skinRenderer;
 	public Shader shieldShader;
 	private bool isShielded;
+	private Shader prevShader;
 	public GameObject charGameMessage;
 	public ParticleEmitter poolEmitter;
 	public GameObject shadow;
@@ -1158,8 +1159,6 @@ public class Character : MonoBehaviour
 		StartCoroutine("DoShield", 6.0f);
 	}
 	
-	private Shader prevShader;
-
 	private IEnumerator DoShield(float length) {
 		Debug.Log("DoShield - shieldShader:" + shieldShader);
 		// Only the skin renderer's shader is saved and later restored onto every armour part too,

@@ -202,7 +202,7 @@ public class DallenexUITextField : MonoBehaviour
 		// ones.
 		if(inputText.Length > maxLength) 
 		{
-            inputText = inputText.Substring(0, maxLength);
+			inputText = inputText.Substring(0, maxLength);
 			UpdateToInputText();
 		}
 		
