@@ -107,7 +107,7 @@ public class Artillery : Target {
         }
 
         cannonAnim.Play("ArtilleryRecoil");
-        GameObject newProjectile = (GameObject)Spawner2.Spawn(projectile, prePulsar.transform.position, prePulsar.transform.rotation);
+        GameObject newProjectile = Spawner2.Spawn(projectile, prePulsar.transform.position, prePulsar.transform.rotation);
         newProjectile.GetComponent<ProjectilePulsarBlue>().SetStrength(this.strength);
 
         Vector3 diff = runner.transform.position - prePulsar.transform.position;

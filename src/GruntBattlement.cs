@@ -120,7 +120,7 @@ public class GruntBattlement : Target {
 	
 	IEnumerator CreateGrenade() {
 		
-		currentGrenade = ((GameObject) Spawner2.Spawn( grenadePrefab , grenadeStartLoc.position , Quaternion.identity )).GetComponent<Grenade>();
+		currentGrenade = Spawner2.Spawn( grenadePrefab , grenadeStartLoc.position , Quaternion.identity ).GetComponent<Grenade>();
 		currentGrenade.SetStrength(strength);
 		
 		// The grenade is parented to the launch point and follows the aiming body during the 0.2 s
@@ -154,7 +154,7 @@ public class GruntBattlement : Target {
 	
 	void CreateBullet() {
 		
-		GameObject newBullet = (GameObject) Spawner2.Spawn( bulletPrefab , gunhole.position , Quaternion.LookRotation(mainBody.transform.forward) );
+		GameObject newBullet = Spawner2.Spawn( bulletPrefab , gunhole.position , Quaternion.LookRotation(mainBody.transform.forward) );
 		SimpleBullet script = newBullet.GetComponent<SimpleBullet>();
 		
 		muzzleFlash.SetActive(true);
