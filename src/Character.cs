@@ -1315,8 +1315,8 @@ public class Character : MonoBehaviour
 						// Parts are authored for a 1024 texture, or 512 for the _LO set. For
 						// example, texW 512 with low-res parts gives texScale 1 and posScale 0.5,
 						// so the part is drawn at its own size with its coords halved.
-						var texScale = (float)texW / (isLowRes ? 512.0f : 1024.0f);
-						var posScale = (float)texW / 1024.0f;
+						var texScale = texW / (isLowRes ? 512.0f : 1024.0f);
+						var posScale = texW / 1024.0f;
 						debugStr += "tS:" + texScale + ", pS:" + posScale + ", tex1.w:" + tex1.width + ", tex1.h:" + tex1.height + ", c.x:" + item.coords.x + ", c.y:" + item.coords.y + "\n"; 
 						var drawRect1 = new Rect(item.coords.x * posScale * coordUnitW, item.coords.y * posScale * coordUnitH, tex1.width * coordUnitW * texScale, tex1.height * coordUnitH * texScale);
 						Graphics.DrawTexture(drawRect1, tex1, mat);
