@@ -405,10 +405,8 @@ public class Character : MonoBehaviour
 		
 		// Check high score
 		int best = PlayerPrefs.GetInt("sb1", 0);
-		// The stored best score is coin count, not distance.
-		int curDistance = earnedCoins;
-		if (curDistance > best) {
-			PlayerPrefs.SetInt("sb1", curDistance);
+		if (earnedCoins > best) {
+			PlayerPrefs.SetInt("sb1", earnedCoins);
 		}
 	}
 	
