@@ -73,21 +73,21 @@ public class Mine : Target {
     }
 	
     void UpdateFlash(bool isOn) {
-        Vector2[] speciaUVs = mesh.uv;
+        Vector2[] specialUVs = mesh.uv;
 
         float off = isOn ? 0.5f : 0f;
 
-        for (int i = 0; i < speciaUVs.Length; i++) {
+        for (int i = 0; i < specialUVs.Length; i++) {
             Vector2 origUV = origUVs[i];
-            Vector2 overrideUV = speciaUVs[i];
+            Vector2 overrideUV = specialUVs[i];
 
             // Moves the texture half a unit across on alternate frames to swap between two halves
             // of the texture.
             overrideUV.x = origUV.x + off;
-            speciaUVs[i] = overrideUV;
+            specialUVs[i] = overrideUV;
         }
 
-        mesh.uv = speciaUVs;
+        mesh.uv = specialUVs;
 
     }
 
