@@ -1178,11 +1178,11 @@ public class CanyonManager : MonoBehaviour
 					{
 						if (hitGate.point.y - sectionGO.transform.position.y < 0.1f)
 						{
-							GameObject mineTmp = Instantiate(energyGatePrefab) as GameObject;
-							mineTmp.name = sectionCount + "_" + mineTmp.name + s;
-							mineTmp.transform.position = new Vector3(hitGate.point.x, hitGate.point.y, hitGate.point.z);
-							mineTmp.transform.forward = hitGate.normal;
-							mineTmp.transform.parent = sectionGO.transform;
+							GameObject gateTmp = Instantiate(energyGatePrefab) as GameObject;
+							gateTmp.name = sectionCount + "_" + gateTmp.name + s;
+							gateTmp.transform.position = new Vector3(hitGate.point.x, hitGate.point.y, hitGate.point.z);
+							gateTmp.transform.forward = hitGate.normal;
+							gateTmp.transform.parent = sectionGO.transform;
 							
 							found = true;
 						}
@@ -1293,19 +1293,19 @@ public class CanyonManager : MonoBehaviour
 					float rndX = Random.Range(-extents.x + 15, extents.x - 15);
 					// The z range is uneven, cutting 42 units from the far end instead of 20.
 					float rndZ = Random.Range(-extents.z + 20, extents.z - 42);
-					Vector3 enePos = bounds.center;
-					enePos.x += rndX;
-					enePos.y += 50;
-					enePos.z += rndZ;
+					Vector3 urnPos = bounds.center;
+					urnPos.x += rndX;
+					urnPos.y += 50;
+					urnPos.z += rndZ;
 					
-					Ray rayEne = new Ray(enePos, -sectionGO.transform.forward);
-					RaycastHit hitEne;
-					if (section.mainCollider.Raycast(rayEne, out hitEne, 500))
+					Ray rayUrn = new Ray(urnPos, -sectionGO.transform.forward);
+					RaycastHit hitUrn;
+					if (section.mainCollider.Raycast(rayUrn, out hitUrn, 500))
 					{
-						if (hitEne.point.y - sectionGO.transform.position.y < 0.1f)
+						if (hitUrn.point.y - sectionGO.transform.position.y < 0.1f)
 						{
 							GameObject urnTmp = Spawner2.Spawn(urnPrefab, urnPrefab.transform.position, urnPrefab.transform.rotation);
-							urnTmp.transform.position = new Vector3(hitEne.point.x, hitEne.point.y, hitEne.point.z);
+							urnTmp.transform.position = new Vector3(hitUrn.point.x, hitUrn.point.y, hitUrn.point.z);
 							
 							urnTmp.GetComponent<Urn>().SetType(type);
 							
