@@ -329,22 +329,22 @@ public class CanyonManager : MonoBehaviour
 		{
 			bool foundCanyon = false;
 			int curL = 0;
-			foreach (CanyonLevelItem item2 in item.levels)
+			foreach (CanyonLevelItem level in item.levels)
 			{
-				if (item2.id == startingLevelId)
+				if (level.id == startingLevelId)
 				{
 					map.currentCanyonId = curC;
 					map.currentCanyon = item;
 					map.currentLevelId = curL;
-					map.currentCanyonLevel = item2;
-					map.currentCanyonStage = item2.stages[0];
+					map.currentCanyonLevel = level;
+					map.currentCanyonStage = level.stages[0];
 					
 					foundCanyon = true;
 					break;
 				}
 				else
 				{
-					totalStageSectionId += item2.stages.Length;
+					totalStageSectionId += level.stages.Length;
 				}
 				
 				curL++;
