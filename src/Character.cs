@@ -897,12 +897,12 @@ public class Character : MonoBehaviour
 			
 			controller.Move(movement * Time.deltaTime);
 			
-			var diff = monkey.transform.localRotation.eulerAngles;
+			var angles = monkey.transform.localRotation.eulerAngles;
 			
 			
 			
 			var targetAngle = -targetMovementX * 1.4f;
-			var startAngle = diff.y;
+			var startAngle = angles.y;
 			if (startAngle > 180) {
 				// Converts an angle above 180 to its negative equivalent so easing toward
 				// targetAngle takes the short way.
@@ -911,8 +911,8 @@ public class Character : MonoBehaviour
 			// The yaw moves a quarter of the way toward the lean angle each frame.
 			startAngle -= (startAngle - targetAngle) / 4;
 			
-			diff.y = startAngle;
-			monkey.transform.localRotation = Quaternion.Euler(diff);
+			angles.y = startAngle;
+			monkey.transform.localRotation = Quaternion.Euler(angles);
 			
 			gameCamHolder.transform.position = transform.position-camDiff;
 			
