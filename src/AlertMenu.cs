@@ -36,7 +36,7 @@ public class AlertMenu : Window2
 
     void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
     {
-		if (action == InputElement.InputAction.Press) 
+		if (action == InputElement.InputAction.UP) 
 		{
 			if(target == duo1Button)
 			{

@@ -57,7 +57,7 @@ public class CanyonMenu : Window2
 	
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.SELECT) {
+		if (action == InputElement.InputAction.UP) {
 			if (target == backButton)
 				WindowManager2.GetInstance().OpenWindow("MainMenu");
 		}

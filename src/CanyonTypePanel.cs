@@ -46,7 +46,7 @@ public class CanyonTypePanel : MonoBehaviour
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.RELEASE)
+		if (action == InputElement.InputAction.UP)
 		{
 			if (target == closeButton)
 			{

@@ -68,7 +68,7 @@ public class CoinPanel : MonoBehaviour
 	{
 		// Only opens the store when the "Alerts" manager has no window showing, so repeated taps
 		// do not stack store overlays.
-		if (action == InputElement.InputAction.RELEASE && target == addButton && WindowManager2.GetInstance("Alerts").currentWindow == null)
+		if (action == InputElement.InputAction.UP && target == addButton && WindowManager2.GetInstance("Alerts").currentWindow == null)
 		{
 			WindowManager2.GetInstance("Alerts").OpenWindowOverlay("StoreMenu");
 		}

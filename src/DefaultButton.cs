@@ -108,14 +108,14 @@ public class DefaultButton : MonoBehaviour
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
 		// OUT resets the press offset without selecting, so dragging off cancels the press.
-		if (action == InputElement.InputAction.RELEASE || action == InputElement.InputAction.OUT)
+		if (action == InputElement.InputAction.UP || action == InputElement.InputAction.OUT)
 		{
 			if (mainText != null)
 			{
 				mainText.transform.localPosition = origTextPos;
 			}
 			bg.transform.localPosition = origBGPos;
-			if (action == InputElement.InputAction.RELEASE)
+			if (action == InputElement.InputAction.UP)
 			{
 				Select();
 			}

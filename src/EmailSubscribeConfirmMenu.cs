@@ -24,7 +24,7 @@ public class EmailSubscribeConfirmMenu : Window2
 	
 	void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.SELECTED)
+		if (action == InputElement.InputAction.UP)
 		{
 			if (target == okButton)
 			{

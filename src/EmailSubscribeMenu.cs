@@ -51,7 +51,7 @@ public class EmailSubscribeMenu : Window2
 	
 	void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.SELECTED)
+		if (action == InputElement.InputAction.UP)
 		{
 			if (target == closeButton)
 			{

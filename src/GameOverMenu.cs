@@ -31,7 +31,7 @@ public class GameOverMenu : Window2
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.SELECT)
+		if (action == InputElement.InputAction.UP)
 		{
 			GameManager.GetInstance().initialMode = (target == playButton) ? InitialMode.GAME : InitialMode.MAIN_MENU;
 			Application.LoadLevel("InitLoad");

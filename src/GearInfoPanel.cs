@@ -66,7 +66,7 @@ public class GearInfoPanel : MonoBehaviour
 
     private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
     {
-        if (action != InputElement.InputAction.SELECT)
+        if (action != InputElement.InputAction.UP)
         {
             return;
         }

@@ -50,7 +50,7 @@ public class GearTypeMenu : MonoBehaviour
 
     private void OnInputAction(InputElement element, InputElement.InputAction action, IInput input)
     {
-        if(action == InputElement.InputAction.SELECT)
+        if(action == InputElement.InputAction.UP)
         {
             foreach (GearTypeButton button in buttons)
             {

@@ -106,7 +106,7 @@ public class GearUpMenu : Window2
 
     private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
     {
-        if (action == InputElement.InputAction.SELECT)
+        if (action == InputElement.InputAction.UP)
         {
             if (target == nextButton)
                 DoNext();

@@ -4,8 +4,7 @@ public class InputElement : MonoBehaviour
 {
     public enum InputAction
     {
-        UP, DOWN, MOVE, OUT, CANCELLED,
-        SELECT = UP, Select = UP, SELECTED = UP, RELEASE = UP, Press = UP // the menus' names for UP
+        UP, DOWN, MOVE, OUT, CANCELLED
     }
 
     public delegate void OnInputAction(InputElement element, InputAction action, IInput input);

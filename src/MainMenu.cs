@@ -33,7 +33,7 @@ public class MainMenu : Window2
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action != InputElement.InputAction.SELECT)
+		if (action != InputElement.InputAction.UP)
 			return;
 
 		if (target == playButton)

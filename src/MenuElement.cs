@@ -72,7 +72,7 @@ public class MenuElement : MonoBehaviour
 	
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.SELECT){
+		if (action == InputElement.InputAction.UP){
 			// Responds only to inputs counted as clicks, so a drag that ends on the element does
 			// not select it.
 			if (input.IsConsideredClick()) {

@@ -34,7 +34,7 @@ public class PauseMenu : Window2
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action != InputElement.InputAction.SELECT)
+		if (action != InputElement.InputAction.UP)
 		{
 			return;
 		}

@@ -61,7 +61,7 @@ public class ResurrectMenu : Window2
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.SELECT)
+		if (action == InputElement.InputAction.UP)
 		{
 			// Every button stops the countdown first; only Resume, either from the store's
 			// closeFunc or from a message, starts it again.

@@ -52,7 +52,7 @@ public class PurchaseButton : MonoBehaviour
 
 	private void HandleInputAction(InputElement element, InputElement.InputAction action, IInput input)
 	{
-		if(action != InputElement.InputAction.Select)
+		if(action != InputElement.InputAction.UP)
 			return;
 
 		DoPurchase();
@@ -226,7 +226,7 @@ public class StoreMenu : Window2
 	/// </summary>
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if(action != InputElement.InputAction.Select)
+		if(action != InputElement.InputAction.UP)
 			return;
 		
 		if(target == closeButton)

@@ -24,7 +24,7 @@ public class Tutorial1Menu : Window2
 	
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if(action != InputElement.InputAction.Select)
+		if(action != InputElement.InputAction.UP)
 			return;
 		
 		if(target == resumeButton)
