@@ -27,10 +27,10 @@ public class MonkeyFaceComponent
     {
         curComponentId = componentId;
         Vector2[] uvs = this.mesh.uv;
-        float xOFfset = defaultOffsetX;
+        float xOffset = defaultOffsetX;
         // Every 8 IDs the X offset moves one column of a quarter width, e.g. ID 10 gives
         // floor(10/8)=1, so +0.25.
-        xOFfset = xOFfset + (Mathf.Floor(componentId / heightCount) * 0.25f);
+        xOffset = xOffset + (Mathf.Floor(componentId / heightCount) * 0.25f);
         // Rows step down by 1/8 within a column, e.g. ID 10 gives 10%8=2, so 1 - 0.25 +
         // charOffsetY.
         float yOffset = 1f - ((componentId % heightCount) * (1f / heightCount)) + charOffsetY;
@@ -40,7 +40,7 @@ public class MonkeyFaceComponent
             // calls never accumulate drift.
             Vector2 origUv = this.origUVs[index];
             Vector2 newUv = uvs[index];
-            newUv.x = origUv.x + xOFfset;
+            newUv.x = origUv.x + xOffset;
             newUv.y = origUv.y + yOffset;
             uvs[index] = newUv;
         }
