@@ -8,9 +8,9 @@ public class CoinInfo : MonoBehaviour
 
 	public tk2dTextMesh textLabel;
 
-	private float targetZRot;
+	private float targetYRot;
 
-	private float currentZRot;
+	private float currentYRot;
 
 	private void OnEnable()
 	{
@@ -28,7 +28,7 @@ public class CoinInfo : MonoBehaviour
 	private void HandleCharacteronChangedCoins(float coins)
 	{
 		// Each coin adds half a turn, e.g. 3 coins target 540 degrees.
-		targetZRot = coins * 180f;
+		targetYRot = coins * 180f;
 		textLabel.text = string.Empty + (int)coins;
 		textLabel.Commit();
 	}
@@ -36,10 +36,9 @@ public class CoinInfo : MonoBehaviour
 	private void Update()
 	{
 		// Eases a tenth of the remaining gap each frame, so the spin slows as it nears the target.
-		currentZRot += (targetZRot - currentZRot) / 10f;
+		currentYRot += (targetYRot - currentYRot) / 10f;
 		Vector3 eulerAngles = icon.transform.rotation.eulerAngles;
-		// The eased angle drives the y axis despite the field names.
-		eulerAngles.y = currentZRot;
+		eulerAngles.y = currentYRot;
 		icon.transform.rotation = Quaternion.Euler(eulerAngles);
 	}
 }

@@ -11,7 +11,7 @@ public class HealthInfo : MonoBehaviour
     public tk2dTextMesh textLabel;
 
 
-    private float targetZRot, currentZRot;
+    private float targetYRot, currentYRot;
     private int currentHealthInc;
     private float previousHealth;
 
@@ -37,7 +37,7 @@ public class HealthInfo : MonoBehaviour
             currentHealthInc += 4;
         }
         previousHealth = health;
-        targetZRot = currentHealthInc * 180.0f;     
+        targetYRot = currentHealthInc * 180.0f;     
         textLabel.text = "" + (int)health;
         textLabel.Commit();
     }
@@ -45,11 +45,10 @@ public class HealthInfo : MonoBehaviour
 	void Update() 
 	{
         // Eases a tenth of the remaining angle each frame, so speed depends on frame rate.
-        currentZRot += (targetZRot - currentZRot) / 10.0f;
+        currentYRot += (targetYRot - currentYRot) / 10.0f;
 
         Vector3 rotation = icon.transform.rotation.eulerAngles;
-        // The angle goes into the y axis despite the field names.
-        rotation.y = currentZRot;
+        rotation.y = currentYRot;
         icon.transform.rotation = Quaternion.Euler(rotation);
 	}
 }
