@@ -233,13 +233,13 @@ public class GearUpMenu : Window2
             {
                 itemDisp.UpdateUpgradeState(itemDisp.item as AttachableItem);
 
-                RawplotItem facebookItem = new RawplotItem();
-                if (GameSettings.instance.definition.GetRawplotItem(ref facebookItem, "Gear_UpgradeItem"))
+                RawplotItem rawplotItem = new RawplotItem();
+                if (GameSettings.instance.definition.GetRawplotItem(ref rawplotItem, "Gear_UpgradeItem"))
                 {
-                    facebookItem.stringParamOne = (itemDisp.item as AttachableItem).id.ToString();
-                    facebookItem.intParamOne = (((AttachableItem)(itemDisp.item)).upgradeLevel.id % 10).ToString();
-                    facebookItem.stringParamTwo = ((AttachableItem)(itemDisp.item)).name;
-                    Rawplot.Track(facebookItem);
+                    rawplotItem.stringParamOne = (itemDisp.item as AttachableItem).id.ToString();
+                    rawplotItem.intParamOne = (((AttachableItem)(itemDisp.item)).upgradeLevel.id % 10).ToString();
+                    rawplotItem.stringParamTwo = ((AttachableItem)(itemDisp.item)).name;
+                    Rawplot.Track(rawplotItem);
                 }
             }
         }
@@ -253,12 +253,12 @@ public class GearUpMenu : Window2
     }
     private void OnEquipItem(AttachableItem item)
     {
-        RawplotItem facebookItem = new RawplotItem();
-        if (GameSettings.instance.definition.GetRawplotItem(ref facebookItem, "Gear_EquipItem"))
+        RawplotItem rawplotItem = new RawplotItem();
+        if (GameSettings.instance.definition.GetRawplotItem(ref rawplotItem, "Gear_EquipItem"))
         {
-            facebookItem.stringParamOne = item.id.ToString();
-            facebookItem.stringParamTwo = item.name;
-            Rawplot.Track(facebookItem);
+            rawplotItem.stringParamOne = item.id.ToString();
+            rawplotItem.stringParamTwo = item.name;
+            Rawplot.Track(rawplotItem);
         }
 
         // Equipping one item unequips another, so all entries refresh rather than only the
