@@ -55,12 +55,12 @@ public class CoinPanel : MonoBehaviour
 		Vector3 localPosition = resAmountLabel.transform.localPosition;
 		// Shifts the potion label left 1.3 per coin digit plus 12; e.g. "250" gives start x minus
 		// 15.9.
-		localPosition.x = bgPanelStartX - 1.3f * (float)coinAmountLabel.mainLabel.text.Length - 12f;
+		localPosition.x = bgPanelStartX - 1.3f * coinAmountLabel.mainLabel.text.Length - 12f;
 		resAmountLabel.transform.localPosition = localPosition;
 		localPosition = background.transform.localPosition;
 		// The background widens 1.3 per character of both amounts, e.g. "250" and "12" move it 6.5
 		// left of its start.
-		localPosition.x = bgPanelStartX - 1.3f * (float)amount1.Length - 1.3f * (float)amount2.Length;
+		localPosition.x = bgPanelStartX - 1.3f * amount1.Length - 1.3f * amount2.Length;
 		background.transform.localPosition = localPosition;
 	}
 

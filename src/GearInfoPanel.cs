@@ -284,7 +284,7 @@ public class GearInfoPanel : MonoBehaviour
                     this.nextMultiplierLabel.Commit();
                     // Integer division happens before the floor, so 7 / 5 = 1, and the label reads
                     // 3.
-                    this.nextMultiplierNumLabel.text = string.Empty + (Mathf.FloorToInt((float)(maxUpgradedItems / (int)GameSettings.instance.definition.tokensPerMultiplier)) + 2);
+                    this.nextMultiplierNumLabel.text = string.Empty + (Mathf.FloorToInt(maxUpgradedItems / (int)GameSettings.instance.definition.tokensPerMultiplier) + 2);
                     this.nextMultiplierNumLabel.Commit();
                 }
             }

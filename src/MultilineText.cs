@@ -52,13 +52,13 @@ public class MultilineText : MonoBehaviour
             {
                 // With more lines than maxLines, both font scale and spacing shrink: for example,
                 // 4 lines with maxLines 3 gives factor 1.333.
-                scaleFactor = (float)length / (float)this.maxLines;
+                scaleFactor = (float)length / this.maxLines;
             }
             List<tk2dTextMesh> lineMeshes = new List<tk2dTextMesh>();
             float scaledLineHeight = this.lineHeight / scaleFactor;
             // Distance from the first line to the last one; MIDDLE shifts lines up by half of it
             // and BOTTOM by all of it.
-            float totalHeight = (float)(length - 1) * scaledLineHeight;
+            float totalHeight = (length - 1) * scaledLineHeight;
             for (int i = 0; i < length; i++)
             {
                 GameObject lineObject = new GameObject(string.Concat("MultilineText", i));
@@ -87,7 +87,7 @@ public class MultilineText : MonoBehaviour
                 {
                     for (int j = 0; j < count; j++)
                     {
-                        lineMeshes[j].gameObject.transform.localPosition = new Vector3(0f, (float)(-j) * scaledLineHeight, 0f);
+                        lineMeshes[j].gameObject.transform.localPosition = new Vector3(0f, -j * scaledLineHeight, 0f);
                     }
                     return;
                 }
@@ -95,7 +95,7 @@ public class MultilineText : MonoBehaviour
                 {
                     for (int k = 0; k < count; k++)
                     {
-                        lineMeshes[k].gameObject.transform.localPosition = new Vector3(0f, (float)(-k) * scaledLineHeight + totalHeight / 2f, 0f);
+                        lineMeshes[k].gameObject.transform.localPosition = new Vector3(0f, -k * scaledLineHeight + totalHeight / 2f, 0f);
                     }
                     return;
                 }
@@ -103,7 +103,7 @@ public class MultilineText : MonoBehaviour
                 {
                     for (int l = 0; l < count; l++)
                     {
-                        lineMeshes[l].gameObject.transform.localPosition = new Vector3(0f, (float)(-l) * scaledLineHeight + totalHeight, 0f);
+                        lineMeshes[l].gameObject.transform.localPosition = new Vector3(0f, -l * scaledLineHeight + totalHeight, 0f);
                     }
                     break;
                 }
