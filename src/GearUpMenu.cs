@@ -175,7 +175,7 @@ public class GearUpMenu : Window2
         }
         // The scroll target is the entry's fraction of the list, e.g. entry 5 of 20 scrolls to
         // 0.25.
-        scrollArea.ScrollToVertical((float)itemOrder / (float)itemDispList.Count);
+        scrollArea.ScrollToVertical((float)itemOrder / itemDispList.Count);
     }
     
     private void DoNext()
@@ -217,7 +217,7 @@ public class GearUpMenu : Window2
 
         foreach (GearMenuElement itemDisp in itemDispList)
         {
-            if ((itemDisp.item as AttachableItem).id == itemId )
+            if (itemDisp.item.id == itemId )
             {
                 itemDisp.UpdateLockedState();
             }
@@ -229,16 +229,16 @@ public class GearUpMenu : Window2
 
         foreach (GearMenuElement itemDisp in itemDispList)
         {
-            if ((itemDisp.item as AttachableItem).id == itemId)
+            if (itemDisp.item.id == itemId)
             {
                 itemDisp.UpdateUpgradeState(itemDisp.item as AttachableItem);
 
                 RawplotItem rawplotItem = new RawplotItem();
                 if (GameSettings.instance.definition.GetRawplotItem(ref rawplotItem, "Gear_UpgradeItem"))
                 {
-                    rawplotItem.stringParamOne = (itemDisp.item as AttachableItem).id.ToString();
-                    rawplotItem.intParamOne = (((AttachableItem)(itemDisp.item)).upgradeLevel.id % 10).ToString();
-                    rawplotItem.stringParamTwo = ((AttachableItem)(itemDisp.item)).name;
+                    rawplotItem.stringParamOne = itemDisp.item.id.ToString();
+                    rawplotItem.intParamOne = (itemDisp.item.upgradeLevel.id % 10).ToString();
+                    rawplotItem.stringParamTwo = itemDisp.item.name;
                     Rawplot.Track(rawplotItem);
                 }
             }
