@@ -14,19 +14,19 @@ public class CharacterCamera : MonoBehaviour
 		// The cam position is reparented so its local coordinates share a space with this camera's
 		// localPosition.
 		gearUpCamPos.parent = base.transform.parent;
-		Vector3[] array = new Vector3[3];
-		array[0] = gearUpCamPos.localPosition;
+		Vector3[] path = new Vector3[3];
+		path[0] = gearUpCamPos.localPosition;
 		// The midpoint, offset 4 units on x, bends the path.
-		array[1] = new Vector3((gearUpCamPos.localPosition.x + base.gameObject.transform.localPosition.x) / 2f - 4f, (gearUpCamPos.localPosition.y + base.gameObject.transform.localPosition.y) / 2f, (gearUpCamPos.localPosition.z + base.gameObject.transform.localPosition.z) / 2f);
-		array[2] = base.gameObject.transform.localPosition;
+		path[1] = new Vector3((gearUpCamPos.localPosition.x + base.gameObject.transform.localPosition.x) / 2f - 4f, (gearUpCamPos.localPosition.y + base.gameObject.transform.localPosition.y) / 2f, (gearUpCamPos.localPosition.z + base.gameObject.transform.localPosition.z) / 2f);
+		path[2] = base.gameObject.transform.localPosition;
 		// This snaps to the path start so the tween begins at the gear-up view.
-		base.gameObject.transform.localPosition = array[0];
+		base.gameObject.transform.localPosition = path[0];
 		iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
 		{
 			"time",
 			2f,
 			"path",
-			array,
+			path,
 			"islocal",
 			true,
 			"movetopath",
