@@ -24,8 +24,7 @@ public class FreeCoinsButton : MonoBehaviour
 		{
 			currency.mainLabel.gameObject.SetActive(true);
 			currency.icon.gameObject.SetActive(true);
-			string[] array = item.button.Split(new string[1] { "Coins" }, StringSplitOptions.None);
-			currency.UpdateValue(array[0]);
+			currency.UpdateValue(item.button.Split(new string[1] { "Coins" }, StringSplitOptions.None)[0]);
 			altLabel.gameObject.SetActive(false);
 		}
 		else
