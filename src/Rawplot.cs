@@ -91,11 +91,11 @@ public class Rawplot
 		// queued.
 		if (Application.internetReachability != NetworkReachability.NotReachable && GameSettings.instance.definition.rawplotEnabled)
 		{
-			io.StartCoroutine(AysncTrack(item));
+			io.StartCoroutine(AsyncTrack(item));
 		}
 	}
 
-	private static IEnumerator AysncTrack(RawplotItem item)
+	private static IEnumerator AsyncTrack(RawplotItem item)
 	{
 		// An empty item.url falls back to the default endpoint.
 		string url = string.Concat(new object[]

@@ -32,7 +32,7 @@ public class RawplotItem
 	{
 		json.Get("campaignID", ref this.campaignID);
 		json.Get("interactionID", ref this.interactionID);
-		// The JSON keys px1..px9 match the query parameter names that Rawplot.AysncTrack sends.
+		// The JSON keys px1..px9 match the query parameter names that Rawplot.AsyncTrack sends.
 		json.Get("px1", ref this.stringParamOne);
 		json.Get("px2", ref this.stringParamTwo);
 		json.Get("px3", ref this.stringParamThree);
