@@ -30,7 +30,7 @@ public class AlertDefinition : IJSONEntity
 		json.Get("title", ref title);
 		json.Get("body", ref body);
 		json.Get<Button>("buttons", ref buttons);
-		criteria = json.GetList<ICriteria>("criteria", Criteria.factorys) ?? new List<ICriteria>();
+		criteria = json.GetList<ICriteria>("criteria", Criteria.factories) ?? new List<ICriteria>();
 	}
 
 	public bool IsMet()

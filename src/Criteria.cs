@@ -5,11 +5,11 @@ using System.Collections.Generic;
 /// </summary>
 public static class Criteria
 {
-	public static Dictionary<string, JSONWrapper.GetDefaultEntity> factorys = new Dictionary<string, JSONWrapper.GetDefaultEntity>();
+	public static Dictionary<string, JSONWrapper.GetDefaultEntity> factories = new Dictionary<string, JSONWrapper.GetDefaultEntity>();
 
 	public static void AddCriteria(string typeName, JSONWrapper.GetDefaultEntity factory)
 	{
 		// Registering the same name again replaces the earlier factory.
-		factorys[typeName] = factory;
+		factories[typeName] = factory;
 	}
 }

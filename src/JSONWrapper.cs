@@ -37,11 +37,11 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
     /// Shared by every instance; Add throws on a key that is already registered, so each factory
     /// key can be registered once only.
     /// </summary>
-    static Dictionary<string, GetDefaultEntity> factorys = new Dictionary<string, GetDefaultEntity>();
+    static Dictionary<string, GetDefaultEntity> factories = new Dictionary<string, GetDefaultEntity>();
 
     public static void AddFactory(string key, GetDefaultEntity factory)
     {
-        factorys.Add(key, factory);
+        factories.Add(key, factory);
     }
 
 
@@ -477,7 +477,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
 
     public delegate IJSONEntity GetDefaultEntity();
 
-    public T Get<T>(string name, Dictionary<string, GetDefaultEntity> factorys) where T : IJSONEntity
+    public T Get<T>(string name, Dictionary<string, GetDefaultEntity> factories) where T : IJSONEntity
     {
         if (!IsValid() || !data.Contains(name))
             return default(T);
@@ -486,16 +486,16 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
         if (obj == null)
             return default(T);
 
-        return ToCustomeType<T>(obj, factorys);
+        return ToCustomType<T>(obj, factories);
     }
 
-    T ToCustomeType<T>(IDictionary obj, Dictionary<string, GetDefaultEntity> factorys) where T : IJSONEntity
+    T ToCustomType<T>(IDictionary obj, Dictionary<string, GetDefaultEntity> factories) where T : IJSONEntity
     {
         // An object with no "__type" field looks up the empty-string key, which a factory may be
         // registered under.
         string type = GetCustomType(obj) ?? string.Empty;
 
-        GetDefaultEntity factory = factorys.ContainsKey(type) ? factorys[type] : null;
+        GetDefaultEntity factory = factories.ContainsKey(type) ? factories[type] : null;
         if (factory == null)
         {
             return default(T);
@@ -507,7 +507,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
         return (T)entity;
     }
 
-    public List<T> GetList<T>(string name, Dictionary<string, GetDefaultEntity> factorys) where T : IJSONEntity
+    public List<T> GetList<T>(string name, Dictionary<string, GetDefaultEntity> factories) where T : IJSONEntity
     {
         if (!IsValid() || !data.Contains(name))
             return null;
@@ -522,7 +522,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
         for (int i = 0; i < list.Count; ++i)
         {
             obj = (IDictionary)list[i];
-            T item = ToCustomeType<T>(obj, factorys);
+            T item = ToCustomType<T>(obj, factories);
             // Elements without a matching factory come back as default and are left out, so the
             // result can be shorter than the JSON array.
             if (item != null)
