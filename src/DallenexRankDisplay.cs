@@ -51,7 +51,7 @@ public class DallenexRankDisplay : MonoBehaviour {
         // A live cache entry is shown right away and no request or dot animation starts.
         TTLData<DefaultedPlayerPrefInt> cacheEntry = cache.Get(rankType.ToString());
         if( cacheEntry != null ) {
-            textMesh.text = cacheEntry.data.current.ThousandSeperate();
+            textMesh.text = cacheEntry.data.current.ThousandSeparate();
             textMesh.Commit();
             return;
         }
@@ -68,7 +68,7 @@ public class DallenexRankDisplay : MonoBehaviour {
                     StopCoroutine("UpdateText");
                     // A rank of 0 counts as no result, shows "--" and is not cached.
                     if( state.result == RequestState.Result.SUCCESS && result.rank != 0 ) {
-                        textMesh.text = result.rank.ThousandSeperate();
+                        textMesh.text = result.rank.ThousandSeparate();
 
                         DefaultedPlayerPrefInt cachedRank = new DefaultedPlayerPrefInt("cachedRankData"+rankType, result.rank);
                         // Set again after construction because the constructor's second argument
@@ -97,7 +97,7 @@ public class DallenexRankDisplay : MonoBehaviour {
                         }
                         StopCoroutine("UpdateText");
                         if( state.result == RequestState.Result.SUCCESS && result.rank != 0 ) {
-                            textMesh.text = result.rank.ThousandSeperate();
+                            textMesh.text = result.rank.ThousandSeparate();
 
                             DefaultedPlayerPrefInt cachedRank = new DefaultedPlayerPrefInt("cachedRankData"+rankType, result.rank);
                             cachedRank.current = result.rank;
@@ -122,7 +122,7 @@ public class DallenexRankDisplay : MonoBehaviour {
                     }
                     StopCoroutine("UpdateText");
                     if( state.result == RequestState.Result.SUCCESS && result.rank != 0 ) {
-                        textMesh.text = result.rank.ThousandSeperate();
+                        textMesh.text = result.rank.ThousandSeparate();
 
                         DefaultedPlayerPrefInt cachedRank = new DefaultedPlayerPrefInt("cachedRankData"+rankType, result.rank);
                         cachedRank.current = result.rank;
@@ -147,7 +147,7 @@ public class DallenexRankDisplay : MonoBehaviour {
                         }
                         StopCoroutine("UpdateText");
                         if( state.result == RequestState.Result.SUCCESS && result.rank != 0 ) {
-                            textMesh.text = result.rank.ThousandSeperate();
+                            textMesh.text = result.rank.ThousandSeparate();
 
                             DefaultedPlayerPrefInt cachedRank = new DefaultedPlayerPrefInt("cachedRankData"+rankType, result.rank);
                             cachedRank.current = result.rank;

@@ -61,7 +61,7 @@ public static class StringExtensions
 	/// <summary>
 	/// The number with a comma between each group of three digits, e.g. 12345 gives "12,345".
 	/// </summary>
-	public static string ThousandSeperate(this int value)
+	public static string ThousandSeparate(this int value)
 	{
 		return value.ToString("#,0", CultureInfo.InvariantCulture);
 	}
