@@ -19,7 +19,7 @@ public class SessionHandler : StaticScript
 
 	public static event System.Action onNewSession;
 
-	public static string GetDeviceIdenitfier()
+	public static string GetDeviceIdentifier()
 	{
 		// The first non-empty value is cached for the rest of the process.
 		if(!string.IsNullOrEmpty(duid))
