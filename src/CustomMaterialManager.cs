@@ -18,7 +18,7 @@ public class CustomMaterialManager : MonoBehaviour {
 	}
 
 	[ContextMenu("Set All To Hi")]
-	void SetHightoLow () {
+	void SetAllToHi () {
 		for (int i = 0, max = this.mats.Length; i < max; i++)
 		{
 			this.mats[i].mainTexture = this.texturesHi[i];
