@@ -9,9 +9,9 @@ public class AdColonyVideoProvider : VideoProvider
 
     public override void CheckInventory(bool isFire)
     {
-        bool flag = AdColonyHandler.IsVideoAvailable(this.zoneId);
-        VideoInventory.debugStr += "\nAdColony.CheckInventory - isAvailable:" + flag;
-        if (flag)
+        bool isAvailable = AdColonyHandler.IsVideoAvailable(this.zoneId);
+        VideoInventory.debugStr += "\nAdColony.CheckInventory - isAvailable:" + isAvailable;
+        if (isAvailable)
         {
             VideoInventory.AddToCurrentInventory(this);
         }

@@ -22,10 +22,9 @@ public class VungleVideoProvider : VideoProvider
             }
             return;
         }
-        bool flag = VungleHandler.CheckIfAdIsAvailable();
-        object[] debugStr = new object[] { VideoInventory.debugStr, "\nVungle.CheckInventory - isAvailable:", flag };
-        VideoInventory.debugStr = string.Concat(debugStr);
-        if (flag)
+        bool isAvailable = VungleHandler.CheckIfAdIsAvailable();
+        VideoInventory.debugStr = string.Concat(new object[] { VideoInventory.debugStr, "\nVungle.CheckInventory - isAvailable:", isAvailable });
+        if (isAvailable)
         {
             VideoInventory.AddToCurrentInventory(this);
         }
